@@ -37,7 +37,7 @@ public class FailCompleteScript : MonoBehaviour {
 
 		LeanTween.scale (components, Vector3.one, ANIM_TIME).setEase (LeanTweenType.easeOutBack).setOnComplete (OnTweenComplete);
 			
-		if (userLost == GPC.User.Player)
+		if (userLost == GPC.User.Local)
 		{
 			loseDialog.SetActive(true);
 			Methods.playSound (failSound);

@@ -20,7 +20,7 @@ public class GangWarSlots_NewsUI : MonoBehaviour
 		cachedNews = newsDetail;
 		portrait.SetSprite(Constants.getNameFromItemID(newsDetail.initiatorcharacterId));
 		// Wraps the result text at 28.
-		message.text = Constants.ResolveTextSize(newsDetail.Result, 28);
+		message.text = GM_UIConstants.ResolveTextSize(newsDetail.Result, 28);
 		time.text = newsDetail.EventBefore;
 	}
 	private void onFightPressed()

@@ -1,6 +1,6 @@
 using UnityEngine;
 using GenericMenus;
-using ServerConstants;
+using static ServerConstants;
 
 public class OneTimeOfferScript : MonoBehaviour 
 {

@@ -42,7 +42,7 @@ public class RewardPopupHandler : GM_UIView
         Title.text = news.newsTitle;
 
         // Text is passed through the size helper with 30 as its limit before it is shown.
-        Message.text = Constants.ResolveTextSize(news.news, 30);
+        Message.text = GM_UIConstants.ResolveTextSize(news.news, 30);
 
         // newscategory is compared against double literals. Category 0 means a plain news item, so
         // only the title and message are shown.

@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// A pooled "POW" burst: pops up in the given color, stays a moment and goes back to its pool.
+/// </summary>
+public class PowAnimScript : MonoBehaviour
+{
+	const float POP_TIME = 0.25f;
+	const float SHOW_TIME = 0.6f;
+
+	public void animate (Color pColor)
+	{
+		GetComponent<tk2dSprite> ().color = pColor;
+		StartCoroutine (animRoutine ());
+	}
+
+	IEnumerator animRoutine ()
+	{
+		transform.localScale = Vector3.zero;
+		LeanTween.scale (gameObject, Vector3.one, POP_TIME).setEase (LeanTweenType.easeOutBack);
+		yield return new WaitForSeconds (SHOW_TIME);
+		this.Recycle ();
+	}
+}
