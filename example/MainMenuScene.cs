@@ -6,7 +6,7 @@ public static partial class Scenes
 {
 	// The fighter cards: item id and the level that unlocks it.
 	public static readonly string[] CharacterIds = { "Character_01", "Character_02", "Character_03", "Character_04" };
-	public static readonly int[] CharacterUnlockLevels = { 1, 3, 6, 10 };
+	public static readonly int[] CharacterUnlockLevels = { 1, 2, 4, 6 };
 
 	public static void BuildMainMenu ()
 	{
@@ -35,12 +35,13 @@ public static partial class Scenes
 			BuildCharacterCard (cards, CharacterIds [i], CharacterUnlockLevels [i]);
 
 		Set (root, "mainScreen", main);
-		Set (root, "storeScreen", BuildStore (rootObj));
+		GM_UIView store = BuildStore (rootObj);
+		Set (root, "storeScreen", store);
 		Set (root, "pvpScreen", BuildPvpScreen (rootObj, root));
 		Set (root, "registerScreen", BuildRegisterScreen (rootObj));
 		Set (root, "leaderboard", BuildLeaderboard (rootObj));
 		Set (root, "newsScreen", BuildNews (rootObj, root));
-		Set (root, "tutorialScreen", BuildStoreTutorial (rootObj));
+		Set (root, "tutorialScreen", BuildStoreTutorial (rootObj, store.gameObject));
 
 		GM_UIHealthSuggestionScreenController refill = Inactive (Add<GM_UIHealthSuggestionScreenController> (rootObj, "RefillScreen"));
 		Set (refill, "message", Text (refill.gameObject, "Message"));
@@ -218,14 +219,15 @@ public static partial class Scenes
 		return news;
 	}
 
-	// The store tutorial's five states: welcome (OK goes on), press Play, buy an item, put it in a slot, fight.
-	static GangWarSlots_TutorialUI BuildStoreTutorial (GameObject parent)
+	// The store tutorial's five states: welcome (OK goes on) and press Play on the tutorial view; then, on the
+	// slot screen (the view hides itself), buy an item, put it in a slot, fight.
+	static GangWarSlots_TutorialUI BuildStoreTutorial (GameObject parent, GameObject store)
 	{
 		GangWarSlots_TutorialUI tutorial = Inactive (Add<GangWarSlots_TutorialUI> (parent, "Tutorial"));
 		string[] hints = { "Equip weapons to win fights", "Tap Play", "Buy an item", "Put it in a slot", "Tap Fight" };
 		GameObject[] states = new GameObject[hints.Length];
 		for (int i = 0; i < states.Length; i++) {
-			states [i] = Inactive (Obj (tutorial.gameObject, "State" + i));
+			states [i] = Inactive (Obj (i < 2 ? tutorial.gameObject : store, "TutorialState" + i));
 			GameObject hint = i < 2 ? states [i] : Add<GM_UIView> (states [i], "Hint").gameObject;
 			Text (hint, "Text", hints [i]);
 		}

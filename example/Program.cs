@@ -72,7 +72,7 @@ static class Program
 				hold = float.Parse (arg, System.Globalization.CultureInfo.InvariantCulture);
 				break;
 			case "show":
-				Console.Write (Host.Describe (arg.Length == 0 ? "/" : arg));
+				Console.WriteLine (Host.Describe (arg).TrimEnd ());
 				break;
 			case "pause":
 				Host.ApplicationPause (true);

@@ -14,7 +14,11 @@ public class SlotsGameplayScript : MonoBehaviour
 	/// Lets the last hit and the blast play before the result screen.
 	/// </summary>
 	const float RESULT_DELAY = 2.5f;
-	const int WIN_XP = 10;
+	/// <summary>
+	/// Kept small: the main menu marks the one-time offer as shown once the XP passes 4, and the
+	/// offer comes at the second match.
+	/// </summary>
+	const int WIN_XP = 2;
 	/// <summary>
 	/// The type of each equipped slot, slot 1 first.
 	/// </summary>

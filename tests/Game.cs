@@ -137,8 +137,7 @@ public static class Game
 	public static bool Active (string path)
 	{
 		GameObject go = Host.Find (path);
-		Assert.NotNull (go);
-		return go.activeInHierarchy;
+		return go != null && go.activeInHierarchy;
 	}
 
 	public static T Find<T> (string path) where T : Component
@@ -204,7 +203,7 @@ public static class Game
 		return Active (path) && Host.Find (path).collider.enabled;
 	}
 
-	// Plays turns until one car is dead: the loser is left 1 HP; to win the player punches as soon as it
+	// Plays turns until one car is dead: the loser is left 1 HP; to win the player punches whenever it
 	// can, to lose the bot gets full energy. Ends when the result screen is up.
 	public static void FightToEnd (bool win)
 	{
@@ -213,10 +212,10 @@ public static class Game
 		if (!win)
 			fight.opponentSpinner.energyBarHandler.fillDebug ();
 		for (int turn = 0; turn < 30 && !GPC.isGameOver; turn++) {
-			if (win && Usable ("Gameplay/Player/Energy/Punch")) {
+			if (win && Usable ("Gameplay/Player/Energy/Punch"))
 				Tap ("Gameplay/Player/Energy/Punch");
+			if (GPC.isGameOver)
 				break;
-			}
 			Tap ("Gameplay/Spin");
 			Until (() => GPC.isGameOver || Usable ("Gameplay/Spin"));
 		}

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	// A running coroutine: a stack of routines (a yielded IEnumerator runs nested), resumed by Host.Step.
 	public sealed class Coroutine : YieldInstruction
@@ -64,11 +63,10 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField (string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 		public void AddField (string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public byte[] data { get { return new FormUrlEncodedContent(fields).ReadAsByteArrayAsync().Result; } }
 	}
 
 	// GET of a URL, or POST of a WWWForm as form-urlencoded; yield it to wait until done.
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		internal static int pending;
@@ -101,16 +99,11 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		// null on success; the failure message or "404 Not Found" otherwise.
 		public string error { get { return isDone ? failure : null; } }
 		public byte[] bytes { get { return isDone ? body : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(body) : ""; } }
 		// Art is not loaded: a blank placeholder.
 		public Texture2D texture { get { return new Texture2D(8, 8); } }
-		public void Dispose () { }
-
-		public static string EscapeURL (string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL (string s) { return Uri.UnescapeDataString(s); }
 	}
 }

@@ -31,31 +31,27 @@ namespace UnityEngine
 		internal static string pendingLevel, loadedLevel = "";
 		internal static double time;
 		internal static int frame, hold;
-		internal static float timeScale = 1f;
 
-		internal class Invocation { public MonoBehaviour owner; public string methodName; public double due; public float repeat; public Object destroy; }
+		internal class Invocation { public MonoBehaviour owner; public string methodName; public double due; }
 
 		// ---- frames ----
 
-		// One frame: level load, time, Start, Update (then animations), coroutines, Invokes, OnFrame, 2D triggers, OnGUI, destroys.
+		// One frame: level load, time, Start, Update (then animation events), coroutines, Invokes, OnFrame, 2D triggers, OnGUI, destroys.
 		public static void Step ()
 		{
 			if (pendingLevel != null) LoadPendingLevel();
 			frame++;
-			time += FrameTime * timeScale;
+			time += FrameTime;
 			Behaviour[] all = behaviours.ToArray();
 			foreach (Behaviour b in all) if (b.live && !b.started) { b.started = true; Message(b, "Start"); }
-			foreach (string msg in new[] { "FixedUpdate", "Update", "LateUpdate" })
-				foreach (Behaviour b in all) if (b.live && b.started) Message(b, msg);
-			foreach (Behaviour b in all) { Animation a = b as Animation; if ((object)a != null && a.live) a.Tick(Time.deltaTime); }
+			foreach (Behaviour b in all) if (b.live && b.started) Message(b, "Update");
+			foreach (Behaviour b in all) { Animation a = b as Animation; if ((object)a != null && a.live) a.Tick(FrameTime); }
 			foreach (Coroutine c in coroutines.ToArray()) if (!c.done && c.Ready()) c.Resume();
 			coroutines.RemoveAll(c => c.done);
 			foreach (Invocation i in invokes.ToArray())
 			{
-				if (i.due > time + 1e-5 || !invokes.Contains(i)) continue;
-				if (i.repeat > 0) i.due += i.repeat; else invokes.Remove(i);
-				if ((object)i.destroy != null) destroyQueue.Add(i.destroy);
-				else if (!i.owner.destroyed) Call(i.owner, i.methodName, null, 0, true);
+				if (i.due > time + 1e-5 || !invokes.Remove(i)) continue;
+				if (!i.owner.destroyed) Call(i.owner, i.methodName, null, 0, true);
 			}
 			OnFrame?.Invoke();
 			Triggers();
@@ -89,7 +85,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray()) if ((object)go.transform.parentTr == null) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefs.Clear(); touching.Clear(); Exceptions.Clear();
-			pendingLevel = null; loadedLevel = ""; TypedText = null; time = 0; frame = 0; hold = 0; timeScale = 1f; Application.isQuitting = false;
+			pendingLevel = null; loadedLevel = ""; TypedText = null; time = 0; frame = 0; hold = 0;
 			GUI.skin = new GUISkin();
 		}
 
@@ -161,6 +157,11 @@ namespace UnityEngine
 			foreach (Component c in t.go.components) if (c is Behaviour) list.Add((Behaviour)c);
 			foreach (Transform child in t.children) Collect(child, list);
 		}
+		static void Collect (Transform t, List<GameObject> list)
+		{
+			list.Add(t.go);
+			foreach (Transform child in t.children) Collect(child, list);
+		}
 
 		// Brings the behaviours' state in line with their object's activity: OnDisable, then Awake, then OnEnable.
 		internal static void Refresh (IList<Behaviour> list)
@@ -194,7 +195,7 @@ namespace UnityEngine
 				return;
 			}
 			List<GameObject> gos = new List<GameObject>();
-			foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) gos.Add(t.go);
+			Collect(go.transform, gos);
 			Release(BehavioursUnder(go), null);
 			foreach (GameObject g in gos) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; objects.Remove(g); }
 			if ((object)go.transform.parentTr != null) go.transform.parentTr.children.Remove(go.transform);
@@ -222,7 +223,7 @@ namespace UnityEngine
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (int pass = argCount; pass >= 0 && found == null; pass--)
-				for (Type t = type; (object)t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && found == null; t = t.BaseType)
+				for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && found == null; t = t.BaseType)
 					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
 						if (m.Name != name || m.IsGenericMethodDefinition) continue;
@@ -316,7 +317,7 @@ namespace UnityEngine
 		// ---- Instantiate ----
 
 		// Deep clone of the object's tree: components and their fields (engine ones all, scripts' serialized ones), references into the tree remapped.
-		internal static Object Clone (Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone (Object original)
 		{
 			GameObject src = original as GameObject ?? (original as Component)?.go;
 			if ((object)src == null) return original.Copy();
@@ -328,8 +329,7 @@ namespace UnityEngine
 				root = CloneTree(src, map);
 				foreach (var pair in map) if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 				root.objectName = src.objectName + "(Clone)";
-				root.transform.localPosition = position ?? src.transform.position;
-				root.transform.localRotation = rotation ?? src.transform.rotation;
+				root.transform.localPosition = src.transform.position;
 			}
 			finally { hold--; }
 			Refresh(BehavioursUnder(root));
@@ -338,11 +338,11 @@ namespace UnityEngine
 		static GameObject CloneTree (GameObject src, Dictionary<object, object> map)
 		{
 			GameObject go = new GameObject(src.objectName);
-			go.tag = src.tag; go.layer = src.layer; go.activeFlag = src.activeFlag;
+			go.tag = src.tag; go.activeFlag = src.activeFlag;
 			map[src] = go;
 			Transform st = src.transform, t = go.transform;
 			map[st] = t;
-			t.localPosition = st.localPosition; t.localScale = st.localScale; t.localRotation = st.localRotation;
+			t.localPosition = st.localPosition; t.localScale = st.localScale;
 			foreach (Component c in src.components)
 			{
 				if (c is Transform) continue;
@@ -363,7 +363,7 @@ namespace UnityEngine
 		static readonly Assembly engine = typeof(Object).Assembly;
 		static void CopyFields (object from, object to, Dictionary<object, object> map)
 		{
-			for (Type t = from.GetType(); (object)t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
@@ -374,11 +374,11 @@ namespace UnityEngine
 		// Objects map to their clone (or stay shared); lists, arrays and [Serializable] classes are copied.
 		static object CloneValue (object value, Dictionary<object, object> map, bool engineOwned)
 		{
-			if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum) return value;
 			object mapped;
-			if (map != null && map.TryGetValue(value, out mapped)) return mapped;
-			if (value is Object && map != null) return value;
+			if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum) return value;
+			if (map.TryGetValue(value, out mapped)) return mapped;
 			Type type = value.GetType();
+			if (value is Object || type.IsValueType) return value;
 			if (type.IsArray)
 			{
 				Array a = (Array)value, copy = Array.CreateInstance(type.GetElementType(), a.Length);
@@ -391,9 +391,9 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(CloneValue(item, map, engineOwned));
 				return copy;
 			}
-			if (type.IsValueType || !(type.IsDefined(typeof(SerializableAttribute), false) || value is Object) || engineOwned) return value;
+			if (engineOwned || !type.IsDefined(typeof(SerializableAttribute), false)) return value;
 			object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-			for (Type t = type; (object)t != null && t != typeof(object); t = t.BaseType)
+			for (Type t = type; t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(clone, f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType) ? null : CloneValue(f.GetValue(value), map, false));
 			return clone;
@@ -404,14 +404,11 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string loadedLevelName { get { return Host.loadedLevel; } }
-		public static bool isQuitting;
 
 		// The host registers a scene builder under the scene's name.
 		public static void RegisterScene (string name, Action build) { Host.scenes[name] = build; }
 		// The load happens at the start of the next frame.
 		public static void LoadLevel (string name) { Host.pendingLevel = name; }
-		public static void Quit () { isQuitting = true; Debug.Log("Application.Quit"); }
-		public static void OpenURL (string url) { Debug.Log("Application.OpenURL " + url); }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }

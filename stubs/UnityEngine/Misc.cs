@@ -1,30 +1,21 @@
 // Stands in for the Unity engine's Time, Debug, PlayerPrefs (in memory), Screen and immediate-mode GUI (the text field returns what the host typed).
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// Advanced by Host.Step: a fixed frame of Host.FrameTime seconds, scaled by timeScale.
+	// Advanced by Host.Step: a fixed frame of Host.FrameTime seconds.
 	public static class Time
 	{
 		public static float time { get { return (float)Host.time; } }
-		public static float deltaTime { get { return Host.FrameTime * Host.timeScale; } }
-		public static float fixedDeltaTime { get { return Host.FrameTime; } }
-		public static float timeScale { get { return Host.timeScale; } set { Host.timeScale = value; } }
+		public static float deltaTime { get { return Host.FrameTime; } }
 		public static int frameCount { get { return Host.frame; } }
-		public static float realtimeSinceStartup { get { return Host.frame * Host.FrameTime; } }
 	}
 
 	// Writes each message as one line through Host.Log.
 	public static class Debug
 	{
 		public static void Log (object message) { Host.Log(message == null ? "Null" : message.ToString()); }
-		public static void Log (object message, Object context) { Log(message); }
 		public static void LogWarning (object message) { Log("Warning: " + message); }
-		public static void LogWarning (object message, Object context) { LogWarning(message); }
 		public static void LogError (object message) { Log("Error: " + message); }
-		public static void LogError (object message, Object context) { LogError(message); }
-		public static void LogException (Exception exception) { Host.Exceptions.Add(exception); LogError(exception); }
 	}
 
 	// Kept in memory for the run (Host.Reset clears it).
@@ -42,7 +33,6 @@ namespace UnityEngine
 		public static void SetString (string key, string value) { Host.prefs[key] = value; }
 		public static bool HasKey (string key) { return Host.prefs.ContainsKey(key); }
 		public static void DeleteKey (string key) { Host.prefs.Remove(key); }
-		public static void DeleteAll () { Host.prefs.Clear(); }
 		public static void Save () { }
 	}
 
@@ -63,7 +53,7 @@ namespace UnityEngine
 
 	public class GUISkin
 	{
-		public GUIStyle textField = new GUIStyle(), label = new GUIStyle(), button = new GUIStyle();
+		public GUIStyle textField = new GUIStyle();
 	}
 
 	// Nothing is drawn; the text field returns Host.TypedText once the host has typed.
@@ -71,7 +61,5 @@ namespace UnityEngine
 	{
 		public static GUISkin skin = new GUISkin();
 		public static string TextField (Rect position, string text) { return Host.TypedText ?? text; }
-		public static string TextField (Rect position, string text, int maxLength) { string s = TextField(position, text); return s != null && s.Length > maxLength ? s.Substring(0, maxLength) : s; }
-		public static string TextField (Rect position, string text, GUIStyle style) { return TextField(position, text); }
 	}
 }
