@@ -6,7 +6,7 @@ public static partial class Scenes
 {
 	// The fighter cards: item id and the level that unlocks it.
 	public static readonly string[] CharacterIds = { "Character_01", "Character_02", "Character_03", "Character_04" };
-	public static readonly int[] CharacterUnlockLevels = { 1, 2, 4, 6 };
+	public static readonly int[] CharacterUnlockLevels = { 1, 1, 2, 3 };
 
 	public static void BuildMainMenu ()
 	{
@@ -157,6 +157,7 @@ public static partial class Scenes
 		participant.Invite = Inactive (SpriteButton (row, "Invite", row, "onInvitePressed"));
 		participant.divider = Obj (row, "Divider");
 		Set (pvp, "prefabForParticipant", participant);
+		Button (pvp.gameObject, "ShowMore", pvp.gameObject, "onShowMoreButtonPressed");
 		Button (pvp.gameObject, "Close", pvp.gameObject, "OnClosePressed");
 		return pvp;
 	}
@@ -233,6 +234,8 @@ public static partial class Scenes
 		}
 		Button (states [0], "OK", tutorial.gameObject, "ActionPerformedLocal");
 		Set (tutorial, "states", states);
+		// The view hides itself halfway through its tutorial coroutine, which must go on.
+		Set (tutorial, "deactivateOnHide", false);
 		return tutorial;
 	}
 

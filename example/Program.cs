@@ -10,7 +10,7 @@ static class Program
 	static void Main ()
 	{
 		Scenes.RegisterAll ();
-		Application.LoadLevel ("LoadingScene");
+		Application.LoadLevel (Scenes.LoadingScene);
 
 		// Standard input is read on its own thread, so frames keep running while nothing is typed.
 		BlockingCollection<string> commands = new BlockingCollection<string> ();
@@ -55,7 +55,9 @@ static class Program
 	{
 		if (command.Length == 0 || command.StartsWith ("#"))
 			return true;
-		Console.WriteLine ("> " + command);
+		// Piped commands are echoed, so the output reads as a transcript.
+		if (Console.IsInputRedirected)
+			Console.WriteLine ("> " + command);
 		int space = command.IndexOf (' ');
 		string verb = space < 0 ? command : command.Substring (0, space);
 		string arg = space < 0 ? string.Empty : command.Substring (space + 1).Trim ();

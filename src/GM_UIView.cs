@@ -9,6 +9,11 @@ namespace GenericMenus
 		private const float TWEEN_TIME = 0.3f;
 
 		private Vector3 shownScale = Vector3.one;
+		/// <summary>
+		/// Off for a view whose script goes on running while it is hidden (its coroutines would stop).
+		/// </summary>
+		[SerializeField]
+		private bool deactivateOnHide = true;
 
 		protected virtual void Awake()
 		{
@@ -46,8 +51,11 @@ namespace GenericMenus
 				return;
 			}
 			LeanTween.scale(gameObject, Vector3.zero, TWEEN_TIME).setOnComplete(() => {
-				gameObject.SetActive(false);
-				transform.localScale = shownScale;
+				if(deactivateOnHide)
+				{
+					gameObject.SetActive(false);
+					transform.localScale = shownScale;
+				}
 				if(onHidden != null) onHidden();
 			});
 		}

@@ -82,7 +82,7 @@ namespace GameServer
 				{ "gwslot_InappGoldPurchase.aspx", InappGoldPurchase },
 				{ "gwslot_equipedSlots.aspx", EquippedSlots },
 				{ "gwslot_updateRegistrationId.aspx", (g, f) => { g.registrationId = f["registrationid"]; return Ok("Registration id saved"); } },
-				{ "gwslot_getNewsUpdates.aspx", (g, f) => Ok("News list", new { news = g.news.Where(n => n.NewsId > Int(f, "newsId")).Select(n => new { n.NewsId, n.InitiatorId, n.initiatorcharacterId, n.Result, EventBeforeMinutes = (DateTime.UtcNow - n.Time).TotalMinutes }) }) },
+				{ "gwslot_getNewsUpdates.aspx", (g, f) => Ok("News list", new { news = g.news.Where(n => n.NewsId > Int(f, "newsId")).Select(n => new { n.NewsId, n.InitiatorId, n.initiatorcharacterId, n.Result, EventBeforeMinutes = (DateTime.UtcNow - n.Time).TotalMinutes, EventBefore = Age(DateTime.UtcNow - n.Time) }) }) },
 				{ "gwslot_deleteNewsUpdates.aspx", (g, f) => { g.news.RemoveAll(n => n.NewsId <= Int(f, "newsId")); return Ok("News deleted"); } },
 			};
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -141,6 +141,9 @@ namespace GameServer
 		static Reply Fail (string status, string message) { return new Reply { status = status, message = message }; }
 		static int Int (NameValueCollection f, string key) { return (int)Num(f, key); }
 		static double Num (NameValueCollection f, string key) { return double.Parse(f[key] ?? "0", CultureInfo.InvariantCulture); }
+
+		/// <summary>The age text of a news entry, such as "2h ago".</summary>
+		static string Age (TimeSpan t) { return t.TotalDays >= 1 ? (int)t.TotalDays + "D ago" : t.TotalHours >= 1 ? (int)t.TotalHours + "h ago" : t.TotalMinutes >= 1 ? (int)t.TotalMinutes + "m ago" : "just now"; }
 
 		/// <summary>Seeded news get their times from their age, and their ids.</summary>
 		void Prepare (Gang g)
