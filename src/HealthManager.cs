@@ -69,6 +69,8 @@ public class HealthManager : MonoBehaviour
         if (secondsPlayed >= maxSecToRefillHealth)
         {
             secondsPlayed = maxSecToRefillHealth;
+            // Full now, so the sync below sends the full value.
+            healthValue = 1f;
             if (waitingForSync)
             {
                 // Nothing is synced before server values arrive through SetHealthValues, so

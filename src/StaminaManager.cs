@@ -60,6 +60,8 @@ public class StaminaManager : MonoBehaviour
         if (secondsPlayed >= maxSecToRefillStamina)
         {
             secondsPlayed = maxSecToRefillStamina;
+            // Full now, so the sync below sends the full value.
+            staminaValue = 1f;
             if (waitingForSync)
             {
                 // Nothing is synced before server values arrive through SetStaminaValues.

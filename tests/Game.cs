@@ -126,7 +126,8 @@ public static class Game
 
 	public static string Text (string path)
 	{
-		return Host.Find (path).GetComponent<TextMesh> ().text;
+		GameObject go = Host.Find (path);
+		return go == null ? null : go.GetComponent<TextMesh> ().text;
 	}
 
 	public static string Sprite (string path)
@@ -203,12 +204,15 @@ public static class Game
 		return Active (path) && Host.Find (path).collider.enabled;
 	}
 
-	// Plays turns until one car is dead: the loser is left 1 HP; to win the player punches whenever it
-	// can, to lose the bot gets full energy. Ends when the result screen is up.
+	// Plays turns until one car is dead: the loser is left 1 HP and reels of coins only (no energy, defense
+	// or health); to win the player punches when it can, to lose the bot gets full energy. Ends when the
+	// result screen is up.
 	public static void FightToEnd (bool win)
 	{
 		SlotsGameplayScript fight = Fight;
-		(win ? fight.opponentSpinner : fight.playerSpinner).hpBar.setHpBar (1, 35);
+		SpinnerScript loser = win ? fight.opponentSpinner : fight.playerSpinner;
+		loser.hpBar.setHpBar (1, 35);
+		loser.setItems (new List<string> ());
 		if (!win)
 			fight.opponentSpinner.energyBarHandler.fillDebug ();
 		for (int turn = 0; turn < 30 && !GPC.isGameOver; turn++) {

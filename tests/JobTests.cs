@@ -243,7 +243,8 @@ public class JobTests : GameTest
 		string imei = NewDevice ();
 		Application.LoadLevel (Scenes.LoadingScene);
 		Until (() => Application.loadedLevelName == Scenes.MainMenu);
-		Tap ("UIRoot/Main/Leaderboard");
+		// Tapped before the leaderboard's answer is read.
+		Assert.True (tk2dUIManager.Tap ("UIRoot/Main/Leaderboard"));
 		Assert.True (Active ("UIRoot/Loading/Panel"));
 		Until (() => !Active ("UIRoot/Loading/Panel"));
 		Assert.True (Active ("UIRoot/Leaderboard"));
@@ -302,7 +303,7 @@ public class JobTests : GameTest
 		Host.Run (0.2f);
 		Assert.EndsWith ("Coin60:BuyButton:Fail", GAEventLogger.MainGameFlow);
 		Assert.Equal (coins, Constants.getPlayerCoins ());
-		Assert.False (Logged ("gwslot_InappGoldPurchase"));
+		Assert.False (Logged ("Verification "));
 	}
 
 	[Fact]
@@ -497,7 +498,14 @@ public class JobTests : GameTest
 		Assert.Equal ("52%", Text ("UIRoot/TopBar/Stamina"));
 		Until (() => Logged ("Sync: Success"));
 		JToken stats = Post (imei, "gwslot_login.aspx") ["stats"];
-		Assert.InRange ((float)stats ["health"], 99f, 100f);
+		Assert.Equal (100f, (float)stats ["health"]);
 		Assert.InRange ((float)stats ["stamina"], 51f, 53f);
+
+		// Coming back to the game syncs too.
+		Lines.Clear ();
+		Post (imei, "gwslot_sync.aspx", "missionStart", "0", "CurrentHealth", "40", "CurrentStamina", "40");
+		Host.ApplicationPause (false);
+		Until (() => Logged ("Sync: Success"));
+		Assert.Equal (100f, (float)Post (imei, "gwslot_login.aspx") ["stats"] ["health"]);
 	}
 }
