@@ -397,10 +397,9 @@ public class JobTests : GameTest
 		Assert.False (Active ("UI/OneTimeOffer"));
 	}
 
-	[Fact]
-	public void OneTimeOffer_BuyWithCoinsEquipsTheWeaponAndGoesToTheMenu ()
+	// A second match won against a listed gang: the one-time offer opens over the result.
+	static void WinTheSecondFight ()
 	{
-		string imei = NewDevice ();
 		GPC.PlayCount = 1;
 		Launch ();
 		OpenStore ();
@@ -410,6 +409,13 @@ public class JobTests : GameTest
 		Host.Run (0.2f);
 		FightToEnd (true);
 		Until (() => Active ("UI/OneTimeOffer"));
+	}
+
+	[Fact]
+	public void OneTimeOffer_BuyWithCoinsEquipsTheWeaponAndGoesToTheMenu ()
+	{
+		string imei = NewDevice ();
+		WinTheSecondFight ();
 		Assert.Equal ("Pistol", Text ("UI/OneTimeOffer/Name"));
 		Assert.Equal ("50%", Text ("UI/OneTimeOffer/Discount"));
 		Assert.Equal ("105", Text ("UI/OneTimeOffer/DiscountedPrice"));
@@ -436,15 +442,7 @@ public class JobTests : GameTest
 	public void OneTimeOffer_NotEnoughCoinsFallsBackToACoinPack (bool staleCoins)
 	{
 		string imei = NewDevice ();
-		GPC.PlayCount = 1;
-		Launch ();
-		OpenStore ();
-		Constants.Opponent_Gang_ID = 5;
-		Tap ("UIRoot/Store/Fight");
-		Until (() => Application.loadedLevelName == Scenes.SlotsGameplay);
-		Host.Run (0.2f);
-		FightToEnd (true);
-		Until (() => Active ("UI/OneTimeOffer"));
+		WinTheSecondFight ();
 		int gold = (int)ServerGang (imei) ["gold"];
 		while (gold >= 105)
 			gold = (int)Post (imei, "gwslot_store.aspx", "ItemId", "1") ["gang"] ["gold"];
