@@ -25,12 +25,10 @@ static class Program
 		double nextFrame = 0;
 		float hold = 0f;
 		while (true) {
+			// At most one command a frame, so a frame passes between typing a text and tapping Save.
 			string command;
-			if (hold <= 0f && commands.TryTake (out command)) {
-				if (!Run (command.Trim (), ref hold))
-					return;
-				continue;
-			}
+			if (hold <= 0f && commands.TryTake (out command) && !Run (command.Trim (), ref hold))
+				return;
 			Frame ();
 			hold -= Host.FrameTime;
 			nextFrame += Host.FrameTime;
