@@ -18,7 +18,7 @@ public class PowAnimScript : MonoBehaviour
 	IEnumerator animRoutine ()
 	{
 		transform.localScale = Vector3.zero;
-		LeanTween.scale (gameObject, Vector3.one, POP_TIME).setEase (LeanTweenType.easeOutBack);
+		Methods.scalePopUp (gameObject, 1f, POP_TIME, null);
 		yield return new WaitForSeconds (SHOW_TIME);
 		this.Recycle ();
 	}
