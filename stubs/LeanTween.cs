@@ -25,8 +25,6 @@ public class LTDescr
 
 	internal void Apply (float ratio)
 	{
-		if (apply == null)
-			return;
 		float e = ratio >= 1 ? 1 : LeanTween.Ease (ease, ratio);
 		apply (backwards ? 1 - e : e);
 	}
@@ -100,8 +98,7 @@ public static class LeanTween
 				continue;
 			if (!d.started) {
 				d.started = true;
-				if (d.start != null)
-					d.start ();
+				d.start ();
 			}
 			float ratio = d.time <= 0 ? 1 : (d.passed - d.delay) / d.time;
 			if (ratio < 1 - Epsilon) {

@@ -50,8 +50,7 @@ public static class ObjectPool
 	{
 		GameObject go = obj.gameObject;
 		GameObject key;
-		if (spawned.TryGetValue (go, out key) && pools.ContainsKey (key)) {
-			spawned.Remove (go);
+		if (spawned.Remove (go, out key)) {
 			go.SetActive (false);
 			pools [key].Add (go);
 		} else

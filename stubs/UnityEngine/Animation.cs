@@ -1,7 +1,6 @@
 // Stands in for the Unity engine's legacy Animation: a clip is a length plus events (a method name at a time), sent like SendMessage while it plays.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -9,20 +8,8 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 
-		// The argument goes to the parameter of its type (string, float, int or Object).
-		public AnimationEvent (float time, string functionName, object arg = null)
-		{
-			this.time = time; this.functionName = functionName;
-			if (arg is string) stringParameter = (string)arg;
-			else if (arg is float) floatParameter = (float)arg;
-			else if (arg is int) intParameter = (int)arg;
-			else if (arg is Object) objectReferenceParameter = (Object)arg;
-		}
+		public AnimationEvent (float time, string functionName) { this.time = time; this.functionName = functionName; }
 	}
 
 	public class AnimationClip : Object
@@ -39,8 +26,6 @@ namespace UnityEngine
 		[NonSerialized] int plays;
 		// The default clip for Play() (the first one added when not set).
 		public AnimationClip clip;
-		// When on, the default clip plays whenever the object becomes active (Unity's default).
-		public bool playAutomatically = true;
 
 		// For the host, as the inspector would set it: AddClip("UserHit1", 0.8f, new AnimationEvent(0.8f, "OnHitComplete")).
 		public AnimationClip AddClip (string name, float length, params AnimationEvent[] events)
@@ -66,7 +51,8 @@ namespace UnityEngine
 		}
 		public void Stop () { playing = null; }
 
-		void OnEnable () { if (playAutomatically && (object)playing == null && (object)clip != null) Play(); }
+		// The default clip plays whenever the object becomes active (Unity's playAutomatically default).
+		void OnEnable () { if ((object)playing == null && (object)clip != null) Play(); }
 		void OnDisable () { playing = null; }
 
 		// Advances the playing clip and sends the events whose time has passed; it stops at its end.
@@ -77,43 +63,15 @@ namespace UnityEngine
 			time += dt;
 			float to = Math.Min(time, c.length);
 			int play = plays;
-			foreach (AnimationEvent e in c.events.ToArray())
+			foreach (AnimationEvent e in c.events)
 			{
 				if (e.time <= fired || e.time > to) continue;
 				fired = e.time;
-				Send(e, c);
+				if (!Host.Send(gameObject, e.functionName, e, 1)) Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + c.name + "' has no receiver! (" + name + ")");
 				if (plays != play || (object)playing == null || destroyed || !live) return;
 			}
 			fired = to;
 			if (time >= c.length) playing = null;
-		}
-		void Send (AnimationEvent e, AnimationClip c)
-		{
-			bool received = false;
-			foreach (Component target in gameObject.components.ToArray())
-			{
-				if (!(target is MonoBehaviour)) continue;
-				MethodInfo m = Host.FindMethod(target.GetType(), e.functionName, typeof(AnimationEvent), 1) ?? FindOneParameter(target.GetType(), e.functionName);
-				if (m == null) continue;
-				received = true;
-				ParameterInfo[] ps = m.GetParameters();
-				object arg = null;
-				if (ps.Length == 1)
-				{
-					Type t = ps[0].ParameterType;
-					arg = t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(int) ? (object)e.intParameter
-						: t == typeof(AnimationEvent) ? e : e.objectReferenceParameter;
-				}
-				Host.Invoke(target, m, ps.Length == 1 ? new[] { arg } : null, false);
-			}
-			if (!received) Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + c.name + "' has no receiver! (" + name + ")");
-		}
-		static MethodInfo FindOneParameter (Type type, string name)
-		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && m.GetParameters().Length == 1) return m;
-			return null;
 		}
 	}
 }

@@ -6,9 +6,8 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool enabledFlag = true;
 		// A disabled collider takes no taps.
-		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
+		public bool enabled { get; set; } = true;
 	}
 
 	public class BoxCollider : Collider { }
@@ -52,11 +51,11 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		bool enabledFlag = true, instanced;
+		[NonSerialized] bool instanced;
 		Material shared;
 
-		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-		// The renderer's own copy of the shared material, made on first use.
+		public bool enabled { get; set; } = true;
+		// The renderer's own copy of the shared material, made on first use (a clone makes its own again).
 		public Material material
 		{
 			get { if (!instanced) { shared = (object)shared != null ? new Material(shared) : new Material(); instanced = true; } return shared; }

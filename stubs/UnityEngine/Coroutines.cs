@@ -101,7 +101,6 @@ namespace UnityEngine
 		public bool isDone { get { return task.IsCompleted; } }
 		// null on success; the failure message or "404 Not Found" otherwise.
 		public string error { get { return isDone ? failure : null; } }
-		public byte[] bytes { get { return isDone ? body : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(body) : ""; } }
 		// Art is not loaded: a blank placeholder.
 		public Texture2D texture { get { return new Texture2D(8, 8); } }

@@ -74,23 +74,22 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 
-		// Setting the parent keeps the world position and scale, as in Unity; SetParent(p, false) keeps the local values.
-		public Transform parent { get { return parentTr; } set { SetParent(value, true); } }
-		public void SetParent (Transform p) { SetParent(p, true); }
-		public void SetParent (Transform p, bool worldPositionStays)
+		// Setting the parent keeps the world position and scale, as in Unity.
+		public Transform parent
 		{
-			if (ReferenceEquals(p, parentTr)) return;
-			Vector3 pos = position, scale = lossyScale;
-			if ((object)parentTr != null) parentTr.children.Remove(this);
-			parentTr = p;
-			if ((object)p != null) p.children.Add(this);
-			if (worldPositionStays)
+			get { return parentTr; }
+			set
 			{
-				Vector3 ps = (object)p != null ? p.lossyScale : Vector3.one;
+				if (ReferenceEquals(value, parentTr)) return;
+				Vector3 pos = position, scale = lossyScale;
+				if ((object)parentTr != null) parentTr.children.Remove(this);
+				parentTr = value;
+				if ((object)value != null) value.children.Add(this);
+				Vector3 ps = (object)value != null ? value.lossyScale : Vector3.one;
 				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 				position = pos;
+				Host.Refresh(Host.BehavioursUnder(go));
 			}
-			Host.Refresh(Host.BehavioursUnder(go));
 		}
 		static float Div (float a, float b) { return b == 0 ? a : a / b; }
 

@@ -148,14 +148,11 @@ namespace UnityEngine
 
 		internal static List<Behaviour> BehavioursUnder (GameObject go)
 		{
+			List<GameObject> gos = new List<GameObject>();
+			Collect(go.transform, gos);
 			List<Behaviour> list = new List<Behaviour>();
-			Collect(go.transform, list);
+			foreach (GameObject g in gos) foreach (Component c in g.components) if (c is Behaviour) list.Add((Behaviour)c);
 			return list;
-		}
-		static void Collect (Transform t, List<Behaviour> list)
-		{
-			foreach (Component c in t.go.components) if (c is Behaviour) list.Add((Behaviour)c);
-			foreach (Transform child in t.children) Collect(child, list);
 		}
 		static void Collect (Transform t, List<GameObject> list)
 		{
@@ -190,19 +187,18 @@ namespace UnityEngine
 			if ((object)go == null)
 			{
 				Component c = o as Component;
-				if ((object)c != null) { Release(new List<Behaviour>(), c as Behaviour); c.go.components.Remove(c); }
+				if ((object)c != null) { if (c is Behaviour) Release(new List<Behaviour> { (Behaviour)c }); c.go.components.Remove(c); }
 				o.destroyed = true;
 				return;
 			}
 			List<GameObject> gos = new List<GameObject>();
 			Collect(go.transform, gos);
-			Release(BehavioursUnder(go), null);
+			Release(BehavioursUnder(go));
 			foreach (GameObject g in gos) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; objects.Remove(g); }
 			if ((object)go.transform.parentTr != null) go.transform.parentTr.children.Remove(go.transform);
 		}
-		static void Release (List<Behaviour> list, Behaviour one)
+		static void Release (List<Behaviour> list)
 		{
-			if ((object)one != null) list.Add(one);
 			foreach (Behaviour b in list)
 			{
 				StopCoroutines(b as MonoBehaviour, c => true);
@@ -219,7 +215,7 @@ namespace UnityEngine
 		// The most derived declaration of name (private too): with a value, a one-parameter method that takes it, else a parameterless one.
 		internal static MethodInfo FindMethod (Type type, string name, Type argType, int argCount)
 		{
-			var key = (type, name, argCount == 0 ? null : argType ?? typeof(object));
+			var key = (type, name, argCount == 0 ? null : argType);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (int pass = argCount; pass >= 0 && found == null; pass--)
@@ -229,7 +225,7 @@ namespace UnityEngine
 						if (m.Name != name || m.IsGenericMethodDefinition) continue;
 						ParameterInfo[] ps = m.GetParameters();
 						if (ps.Length != pass) continue;
-						if (pass == 1 && !(argType == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsAssignableFrom(argType))) continue;
+						if (pass == 1 && !ps[0].ParameterType.IsAssignableFrom(argType)) continue;
 						found = m;
 						break;
 					}
@@ -255,7 +251,7 @@ namespace UnityEngine
 			return result;
 		}
 		// Engine messages (Awake, Start, Update...): an IEnumerator Start runs as a coroutine.
-		static void Message (Behaviour b, string name) { if (FindMethod(b.GetType(), name, null, 0) != null) Call(b, name, null, 0, false); }
+		static void Message (Behaviour b, string name) { Call(b, name, null, 0, false); }
 
 		// SendMessage to every MonoBehaviour of an active object; true when a receiver was found.
 		internal static bool Send (GameObject go, string name, object value, int argCount)

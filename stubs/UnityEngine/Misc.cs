@@ -14,7 +14,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Host.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning (object message) { Log("Warning: " + message); }
 		public static void LogError (object message) { Log("Error: " + message); }
 	}
 
@@ -25,14 +24,10 @@ namespace UnityEngine
 		public static int GetInt (string key) { return Get(key, 0); }
 		public static int GetInt (string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt (string key, int value) { Host.prefs[key] = value; }
-		public static float GetFloat (string key) { return Get(key, 0f); }
-		public static float GetFloat (string key, float defaultValue) { return Get(key, defaultValue); }
-		public static void SetFloat (string key, float value) { Host.prefs[key] = value; }
 		public static string GetString (string key) { return Get(key, ""); }
 		public static string GetString (string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString (string key, string value) { Host.prefs[key] = value; }
 		public static bool HasKey (string key) { return Host.prefs.ContainsKey(key); }
-		public static void DeleteKey (string key) { Host.prefs.Remove(key); }
 		public static void Save () { }
 	}
 

@@ -33,11 +33,6 @@ public class tk2dUILayoutContainer : tk2dUILayout
 		layoutItems.Insert (index, item);
 		layout.transform.parent = transform;
 	}
-
-	public void RemoveLayout (tk2dUILayout layout)
-	{
-		layoutItems.RemoveAll (item => item.layout == layout);
-	}
 }
 
 public class tk2dUIScrollableArea : MonoBehaviour
