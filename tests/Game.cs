@@ -25,7 +25,6 @@ public class ServerFixture : IDisposable
 		probe.Stop ();
 		Server = GameServer.Server.Start (port);
 		Url = "http://127.0.0.1:" + port + "/";
-		Environment.SetEnvironmentVariable ("GANGWAR_SERVER_URL", Url);
 		Game.Url = Url;
 		Game.Server = Server;
 		Scenes.RegisterAll ();
@@ -46,10 +45,9 @@ public class GameCollection : ICollectionFixture<ServerFixture>
 [Collection ("game")]
 public abstract class GameTest : IDisposable
 {
-	public virtual void Dispose ()
+	public void Dispose ()
 	{
 		Game.Server.AcceptReceipts = false;
-		ServerConstants.SERVER_URL = Game.Url;
 		Assert.Empty (Host.Exceptions);
 	}
 }
@@ -141,11 +139,6 @@ public static class Game
 		return go != null && go.activeInHierarchy;
 	}
 
-	public static T Find<T> (string path) where T : Component
-	{
-		return Host.Find (path).GetComponent<T> ();
-	}
-
 	// Posts a page of the server directly as this device (for a test's setup and its checks); returns the
 	// answer's Response with each value parsed.
 	public static JObject Post (string imei, string page, params string[] fields)
@@ -184,10 +177,10 @@ public static class Game
 		Assert.True (Active ("UIRoot/Store"));
 	}
 
-	// A new gang fights from the slot screen against opponentGangId (-1: the server picks).
-	public static string EnterFight (int opponentGangId = 5)
+	// A gang (a new one unless imei is given) fights from the slot screen against opponentGangId (-1: the server picks).
+	public static string EnterFight (string imei = null, int opponentGangId = 5)
 	{
-		string imei = NewDevice ();
+		imei = imei ?? NewDevice ();
 		Launch ();
 		OpenStore ();
 		Constants.Opponent_Gang_ID = opponentGangId;
@@ -197,7 +190,7 @@ public static class Game
 		return imei;
 	}
 
-	public static SlotsGameplayScript Fight { get { return Find<SlotsGameplayScript> ("Gameplay"); } }
+	public static SlotsGameplayScript Fight { get { return Host.Find ("Gameplay").GetComponent<SlotsGameplayScript> (); } }
 
 	public static bool Usable (string path)
 	{

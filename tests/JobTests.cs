@@ -228,9 +228,7 @@ public class JobTests : GameTest
 		Host.Run (2f);
 		Assert.True (content.childCount >= 5 && content.childCount > first);
 		Assert.EndsWith (" PARTICIPANTS", Text ("UIRoot/PvpScreen/Participants"));
-		string rowName = Text ("UIRoot/PvpScreen/Scroll/Content/Row/Name");
-
-		Assert.Equal ("Street Kings", rowName);
+		Assert.Equal ("Street Kings", Text ("UIRoot/PvpScreen/Scroll/Content/Row/Name"));
 		Tap ("UIRoot/PvpScreen/Scroll/Content/Row/Attack");
 		Host.Run (0.5f);
 		Assert.True (Active ("UIRoot/Store"));
@@ -385,11 +383,7 @@ public class JobTests : GameTest
 		Post (imei, "gwslot_login.aspx");
 		int winXp = (int)typeof (SlotsGameplayScript).GetField ("WIN_XP", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetRawConstantValue ();
 		Post (imei, "gwslot_MissionCompleted.aspx", "ExperiencePointsGained", (10 - winXp).ToString (), "CurrentHealth", "100", "CurrentStamina", "100");
-		Launch ();
-		OpenStore ();
-		Tap ("UIRoot/Store/Fight");
-		Until (() => Application.loadedLevelName == Scenes.SlotsGameplay);
-		Host.Run (0.2f);
+		EnterFight (imei, -1);
 		FightToEnd (true);
 		Assert.True (Active ("UI/LevelUp"));
 		Assert.Contains ("2", Text ("UI/LevelUp/Level"));
@@ -398,24 +392,20 @@ public class JobTests : GameTest
 	}
 
 	// A second match won against a listed gang: the one-time offer opens over the result.
-	static void WinTheSecondFight ()
+	static string WinTheSecondFight ()
 	{
+		string imei = NewDevice ();
 		GPC.PlayCount = 1;
-		Launch ();
-		OpenStore ();
-		Constants.Opponent_Gang_ID = 5;
-		Tap ("UIRoot/Store/Fight");
-		Until (() => Application.loadedLevelName == Scenes.SlotsGameplay);
-		Host.Run (0.2f);
+		EnterFight (imei);
 		FightToEnd (true);
 		Until (() => Active ("UI/OneTimeOffer"));
+		return imei;
 	}
 
 	[Fact]
 	public void OneTimeOffer_BuyWithCoinsEquipsTheWeaponAndGoesToTheMenu ()
 	{
-		string imei = NewDevice ();
-		WinTheSecondFight ();
+		string imei = WinTheSecondFight ();
 		Assert.Equal ("Pistol", Text ("UI/OneTimeOffer/Name"));
 		Assert.Equal ("50%", Text ("UI/OneTimeOffer/Discount"));
 		Assert.Equal ("105", Text ("UI/OneTimeOffer/DiscountedPrice"));
@@ -441,8 +431,7 @@ public class JobTests : GameTest
 	[InlineData (true)]
 	public void OneTimeOffer_NotEnoughCoinsFallsBackToACoinPack (bool staleCoins)
 	{
-		string imei = NewDevice ();
-		WinTheSecondFight ();
+		string imei = WinTheSecondFight ();
 		int gold = (int)ServerGang (imei) ["gold"];
 		while (gold >= 105)
 			gold = (int)Post (imei, "gwslot_store.aspx", "ItemId", "1") ["gang"] ["gold"];

@@ -24,7 +24,7 @@ namespace GameServer
 	class Gang
 	{
 		public int GangId, gold, xp, warwons, ispvpactive, ispvFBactive, selectedchracterId;
-		public string imei, name, email, fbid, registrationId;
+		public string imei, name, email, fbid;
 		public float energy, health, stamina;
 		public DateTime statsTime;
 		public List<int> owned = new List<int>();
@@ -81,7 +81,7 @@ namespace GameServer
 				{ "gwslot_LeadersBoard.aspx", Leaderboard },
 				{ "gwslot_InappGoldPurchase.aspx", InappGoldPurchase },
 				{ "gwslot_equipedSlots.aspx", EquippedSlots },
-				{ "gwslot_updateRegistrationId.aspx", (g, f) => { g.registrationId = f["registrationid"]; return Ok("Registration id saved"); } },
+				{ "gwslot_updateRegistrationId.aspx", (g, f) => Ok("Registration id received") },
 				{ "gwslot_getNewsUpdates.aspx", (g, f) => Ok("News list", new { news = g.news.Where(n => n.NewsId > Int(f, "newsId")).Select(n => new { n.NewsId, n.InitiatorId, n.initiatorcharacterId, n.Result, EventBeforeMinutes = (DateTime.UtcNow - n.Time).TotalMinutes, EventBefore = Age(DateTime.UtcNow - n.Time) }) }) },
 				{ "gwslot_deleteNewsUpdates.aspx", (g, f) => { g.news.RemoveAll(n => n.NewsId <= Int(f, "newsId")); return Ok("News deleted"); } },
 			};
