@@ -29,9 +29,7 @@ namespace GenericMenus
 			LeanTween.cancel(gameObject);
 			gameObject.SetActive(true);
 			transform.localScale = Vector3.zero;
-			LeanTween.scale(gameObject, shownScale, TWEEN_TIME).setEase(LeanTweenType.easeOutBack).setOnComplete(() => {
-				if(onShown != null) onShown();
-			});
+			LeanTween.scale(gameObject, shownScale, TWEEN_TIME).setEase(LeanTweenType.easeOutBack).setOnComplete(onShown);
 		}
 
 		public virtual void Hide()

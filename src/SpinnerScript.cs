@@ -194,6 +194,6 @@ public class SpinnerScript : MonoBehaviour
 		Debug.Log (currentUser + " won: " + txt);
 		txtResult.text = txtResult.text.Length == 0 ? txt : txtResult.text + "\n" + txt;
 		txtResult.transform.localScale = Vector3.zero;
-		LeanTween.scale (txtResult.gameObject, Vector3.one, RESULT_POP_TIME).setEase (LeanTweenType.easeOutBack);
+		Methods.scalePopUp (txtResult.gameObject, 1f, RESULT_POP_TIME, null);
 	}
 }

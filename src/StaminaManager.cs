@@ -25,19 +25,9 @@ public class StaminaManager : MonoBehaviour
         get { return staminaValue * instance.maxStamina; }
     }
 
-    public static float StaminaValueMax
-    {
-        get { return instance.maxStamina; }
-    }
-
     public static float StaminaPercentage
     {
         get { return staminaValue; }
-    }
-
-    public static float RemainingSeconds
-    {
-        get { return (1-staminaValue) * instance.maxSecToRefillStamina; }
     }
 
     void Start()
@@ -81,13 +71,6 @@ public class StaminaManager : MonoBehaviour
         staminaValue = secondsPlayed / maxSecToRefillStamina;
     }
 
-    void FillStaminaLocal()
-    {
-        secondsPlayed = maxSecToRefillStamina;
-
-        staminaValue = secondsPlayed / maxSecToRefillStamina;
-    }
-
     void SetStaminaLocal(float curS, float maxS, float timeToFillOne)
     {
         // timeToFillOne is seconds per stamina point.
@@ -114,11 +97,6 @@ public class StaminaManager : MonoBehaviour
         {
             waitingForSync = false;
         }
-    }
-
-    public static void FillStamina()
-    {
-        instance.FillStaminaLocal();
     }
 
     public static void SetStaminaValues(float curS, float maxS, float timeToFillOne)

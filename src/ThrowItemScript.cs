@@ -26,8 +26,7 @@ public class ThrowItemScript : MonoBehaviour
 	{
 		for (float t = 0; t < THROW_TIME; t += Time.deltaTime)
 		{
-			float k = t / THROW_TIME;
-			transform.position = new Vector3 (from.x + (to.x - from.x) * k, from.y + (to.y - from.y) * k, from.z + (to.z - from.z) * k);
+			transform.position = from + (to - from) * (t / THROW_TIME);
 			yield return null;
 		}
 		transform.position = to;

@@ -23,8 +23,6 @@ public class eButtonScript : MonoBehaviour
 	/// </summary>
 	public SlotItemDO SlotItem = new SlotItemDO { itemId = string.Empty };
 
-	private bool usable;
-
 	public tk2dUIItem UiItem
 	{
 		get { return GetComponent<tk2dUIItem> (); }
@@ -32,7 +30,6 @@ public class eButtonScript : MonoBehaviour
 
 	public void setUseState (bool pUsable)
 	{
-		usable = pUsable;
 		collider.enabled = pUsable;
 		GetComponent<tk2dSprite> ().color = pUsable ? Color.white : UNUSABLE_COLOR;
 	}
@@ -64,6 +61,6 @@ public class eButtonScript : MonoBehaviour
 
 	public override string HostInfo
 	{
-		get { return usable ? "usable" : "unusable"; }
+		get { return collider.enabled ? "usable" : "unusable"; }
 	}
 }
