@@ -170,7 +170,7 @@ public static partial class Scenes
 		effects.powDelay = 0.1f;
 		effects.txtPrefab = Add<TextEffectScript> (prefabs, "Text");
 		effects.txtPrefab.gameObject.AddComponent<TextMesh> ();
-		effects.txtTransforms = new Transform[] { Point (effects.gameObject, "Text1", -CAR_X, 80f) };
+		effects.txtTransforms = new Transform[] { Point (effects.gameObject, "Text1", CAR_X, 80f) };
 		effects.txtPoolSize = 2;
 		effects.txtDelay = 0.1f;
 		effects.throwItemPrefab = Add<ThrowItemScript> (prefabs, "Throw");

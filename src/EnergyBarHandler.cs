@@ -75,8 +75,8 @@ public class EnergyBarHandler : MonoBehaviour {
 	{
 		if (GPC.isOpponent(spinner)) return;
 
-		// The kick button gets no click handler here, so a tap on it does nothing.
 		btnPunch.UiItem.OnClick += OnPunchPressed;
+		btnKick.UiItem.OnClick += OnKickPressed;
 		btnAttackItems [0].UiItem.OnClick += OnAttackItemOne;
 		btnAttackItems [1].UiItem.OnClick += OnAttackItemTwo;
 		btnAttackItems [2].UiItem.OnClick += OnAttackItemThree;
@@ -87,6 +87,7 @@ public class EnergyBarHandler : MonoBehaviour {
         if (GPC.isOpponent(spinner)) return;
 
 		btnPunch.UiItem.OnClick -= OnPunchPressed;
+		btnKick.UiItem.OnClick -= OnKickPressed;
 		btnAttackItems [0].UiItem.OnClick -= OnAttackItemOne;
 		btnAttackItems [1].UiItem.OnClick -= OnAttackItemTwo;
 		btnAttackItems [2].UiItem.OnClick -= OnAttackItemThree;

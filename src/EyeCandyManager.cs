@@ -77,8 +77,8 @@ public class EyeCandyManager : MonoBehaviour {
         for (int i = 0; i < pQuantity; i++)
         {
             Vector3 pos = txtTransforms[i].position;
-            // Both branches give -1, so text positions are mirrored for either side.
-            pos.x *= GPC.isOpponent(spinner) ? -1 : -1;
+            // The opponent's text is mirrored across x = 0, as the pow effects are.
+            pos.x *= GPC.isOpponent(spinner) ? -1 : 1;
 
             TextEffectScript txtEffect = txtPrefab.Spawn(pos);
             txtEffect.animate(txt, pColor);

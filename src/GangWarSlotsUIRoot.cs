@@ -277,8 +277,6 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 				pvpScreen.Show();
 				GM_UIRootController.PushBackButtonEventForScreen(()=>{
 					pvpScreen.Hide();
-					// Only the cached path clears IsUsingFightersList on back; the freshly loaded
-					// path leaves it set.
 					IsUsingFightersList = false;
 				});
 			}else{
@@ -292,6 +290,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 						pvpScreen.Show(list, t_Users);
 						GM_UIRootController.PushBackButtonEventForScreen(()=>{
 							pvpScreen.Hide();
+							IsUsingFightersList = false;
 						});
 						fightersListLoaded = true;
 						FBfightersListLoaded = false;

@@ -93,8 +93,7 @@ public class HPBarScript : MonoBehaviour
         Debug.Log("Final attack value : " + pHp);
 
         currentHp -= pHp;
-        // The sign is only added for negative hits, so a normal hit shows unsigned.
-        string hpSign = pHp < 0 ? "-" : string.Empty;
+        string hpSign = pHp > 0 ? "-" : string.Empty;
         EyeCandyManager.Instance.playTextAnimation(hpSign + pHp, 1, Color.red, parentSpinner);
 
         // Only the local player's real game mirrors its percentage into the persistent

@@ -155,8 +155,6 @@ public class OneTimeOfferScript : MonoBehaviour
     /// </summary>
     void OnBuyClicked()
     {
-        // Coins are compared with the discounted price, but the in-app fallback below checks the
-        // full buying amount.
         GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "Yes");
         // Buy the weapon if the player has enough coins
         if (Constants.getPlayerCoins() >= Constants.discountedWeaponInfo.discountedbuyingAmount)
@@ -169,7 +167,7 @@ public class OneTimeOfferScript : MonoBehaviour
             //Loop check
             for (int i = 0; i < InAppHandler.CoinsQuantityArray.Length; i++)
             {
-                if (Constants.getPlayerCoins() + InAppHandler.CoinsQuantityArray[i] >= Constants.discountedWeaponInfo.buyingAmount)
+                if (Constants.getPlayerCoins() + InAppHandler.CoinsQuantityArray[i] >= Constants.discountedWeaponInfo.discountedbuyingAmount)
                 {
                     GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "Coin" + InAppHandler.CoinsQuantityArray[i]);
                     InAppHandler.purchaseProduct(InAppHandler.InAppIDArray[i]);
@@ -228,7 +226,7 @@ public class OneTimeOfferScript : MonoBehaviour
                         //Loop check
                         for (int i = 0; i < InAppHandler.CoinsQuantityArray.Length; i++)
                         {
-                            if (Constants.getPlayerCoins() + InAppHandler.CoinsQuantityArray[i] >= Constants.discountedWeaponInfo.buyingAmount)
+                            if (Constants.getPlayerCoins() + InAppHandler.CoinsQuantityArray[i] >= Constants.discountedWeaponInfo.discountedbuyingAmount)
                             {
                                 GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "Coin" + InAppHandler.CoinsQuantityArray[i]);
                                 InAppHandler.purchaseProduct(InAppHandler.InAppIDArray[i]);

@@ -1,4 +1,5 @@
 // One test a job of the plan, through the scenes as the example builds them, with the server stand-in answering.
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -308,11 +309,20 @@ public class JobTests : GameTest
 	public void TheFight_SpinsAttacksAndAKillEndsItWithTheServerTold ()
 	{
 		string imei = EnterFight ();
+		// The opponent's reels give it no defense or energy, so the kick's damage reaches its HP.
+		Fight.opponentSpinner.setItems (new List<string> ());
 		Tap ("Gameplay/Spin");
 		Assert.False (Usable ("Gameplay/Spin"));
 		Until (() => Usable ("Gameplay/Spin"));
 		Assert.EndsWith ("/35", Text ("Gameplay/Player/HP/Value"));
 		Assert.All (Enumerable.Range (0, 15), i => Assert.NotEqual ("sprite ", Sprite ("Gameplay/Player/Reels/R" + i / 5 + "C" + i % 5)));
+		for (int turn = 0; turn < 50 && !Usable ("Gameplay/Player/Energy/Kick"); turn++) {
+			Tap ("Gameplay/Spin");
+			Until (() => Usable ("Gameplay/Spin"));
+		}
+		float opponentHp = Fight.opponentSpinner.hpBar.HealthPercentage;
+		Tap ("Gameplay/Player/Energy/Kick");
+		Assert.True (Fight.opponentSpinner.hpBar.HealthPercentage < opponentHp);
 		FightToEnd (true);
 		Assert.True (Active ("UI/Result/Components/Win"));
 		JObject gang = ServerGang (imei);
@@ -435,13 +445,15 @@ public class JobTests : GameTest
 		int gold = (int)ServerGang (imei) ["gold"];
 		while (gold >= 105)
 			gold = (int)Post (imei, "gwslot_store.aspx", "ItemId", "1") ["gang"] ["gold"];
-		Constants.setPlayerCoins (staleCoins ? 1000 : gold);
+		int coins = staleCoins ? 1000 : gold;
+		Constants.setPlayerCoins (coins);
 		Tap ("UI/OneTimeOffer/Buy");
 		Until (() => Active ("UI/CoinStore"));
 		Assert.True (GPC.inAppShowing);
 		Assert.Equal (0, ServerCount (imei, "attack_9"));
-		Assert.Contains ("Coin", GAEventLogger.OneTimeOfferFlow);
-		Assert.EndsWith ("Fail:IAPStore", GAEventLogger.OneTimeOfferFlow);
+		// Billing is asked for the smallest pack that covers the discounted price.
+		int pack = InAppHandler.CoinsQuantityArray.First (quantity => coins + quantity >= 105);
+		Assert.EndsWith (":Coin" + pack + ":Fail:IAPStore", GAEventLogger.OneTimeOfferFlow);
 	}
 
 	[Fact]
