@@ -120,7 +120,7 @@ public static partial class Scenes
 		anim.AddClip (t + "Start", 1f, new AnimationEvent (0f, "OnStartCarAnim"));
 		for (int i = 1; i <= 4; i++)
 			anim.AddClip (t + "Hit" + i, 0.8f, new AnimationEvent (0.8f, "OnHitComplete"));
-		for (int i = 1; i <= 2; i++)
+		for (int i = 1; i <= 3; i++)
 			anim.AddClip (t + "Wobble" + i, 1f, new AnimationEvent (0f, "cartrack"), new AnimationEvent (1f, "OnWobbleComplete"));
 		anim.AddClip (t + "Infront1", 1f, new AnimationEvent (0.5f, "OnInfrontOfOpponentComplete"), new AnimationEvent (1f, "OnDropEnd"));
 		anim.AddClip (t + "BulletHit1", 0.5f, new AnimationEvent (0.5f, "OnBulletHitEnd"));

@@ -211,9 +211,9 @@ public class CarScript : MonoBehaviour
 
             case CarState.Wobble:
 
-                // Random.Range with int arguments excludes the upper bound, so only clips 1 and 2
-                // of the 3 can be picked here.
-                animState = tag.ToString() + CarState.Wobble.ToString() + Random.Range(1, TOTAL_WOBBLE_ANIMATIONS);
+                // Random.Range with int arguments excludes the upper bound, so 1 is added to pick
+                // any of the 3 clips.
+                animState = tag.ToString() + CarState.Wobble.ToString() + Random.Range(1, TOTAL_WOBBLE_ANIMATIONS + 1);
                 currentState = CarState.Wobble;
                 break;
 
@@ -222,7 +222,7 @@ public class CarScript : MonoBehaviour
                 pistolParticle.Play();
                 SoundManager.Instance.playattackSound("Revolver");
                 // The fire states build no clip name. The bullet coroutine returns the state to
-                // None once all its shots are spawned.
+                // None once all its shots are spawned, unless a newer state has begun.
                 StartCoroutine(bulletRoutine(PISTOL_BULLETS));
                 currentState = CarState.FirePistol;
                 break;
@@ -303,6 +303,7 @@ public class CarScript : MonoBehaviour
 	{
 		// Waits for the throw to land, then flashes the opponent's selected character sprite red
 		// and white three times, 0.2s per step.
+		string item = throwItem;
 		yield return new WaitForSeconds(0.5f);
         SoundManager.Instance.playattackSound("Brick");
         CharacterHandler opponentCharacter = opponent.GetComponent<CharacterHandler>();
@@ -318,9 +319,8 @@ public class CarScript : MonoBehaviour
         sprite.color = Color.red;
         yield return new WaitForSeconds(0.2f);
         sprite.color = Color.white;
-		// The same throwItem id is used again to hide the child. Changing the field during the
-		// flash hides a different item.
-		ThrowItem.transform.Find(throwItem).gameObject.SetActive(false);
+		// The item shown at the start is hidden, even if playAnimation changed throwItem meanwhile.
+		ThrowItem.transform.Find(item).gameObject.SetActive(false);
 	}
 	
     void FireRocket()
@@ -405,6 +405,7 @@ public class CarScript : MonoBehaviour
 
     IEnumerator removeHitItem()
     {
+        string item = hitItem;
         SoundManager.Instance.playattackSound("Brick");
         yield return new WaitForSeconds(0.5f);
 
@@ -421,7 +422,7 @@ public class CarScript : MonoBehaviour
         sprite.color = Color.red;
         yield return new WaitForSeconds(0.2f);
         sprite.color = Color.white;
-        HitItem.transform.Find(hitItem).gameObject.SetActive(false);
+        HitItem.transform.Find(item).gameObject.SetActive(false);
     }
 
     public void OnHandItemEnd()
@@ -515,7 +516,10 @@ public class CarScript : MonoBehaviour
             yield return new WaitForSeconds(FIRE_RATE);
         }
 
-        currentState = CarState.None;
+        if (currentState == CarState.FirePistol || currentState == CarState.FireMg)
+        {
+            currentState = CarState.None;
+        }
     }
     #endregion
 }

@@ -695,9 +695,8 @@ public class EnergyBarHandler : MonoBehaviour {
         j = 0;
         if (lMoves.Count > 1)
         {
-            // Because the upper bound is left out, the last possible move, usually the highest
-            // item slot, is never chosen here.
-            j = UnityEngine.Random.Range(0, lMoves.Count - 1);
+            // The int Range leaves out its upper bound, so any possible move can be chosen.
+            j = UnityEngine.Random.Range(0, lMoves.Count);
         }
 
         moveId = 0;

@@ -59,13 +59,13 @@ public class EnvironmentManager : MonoBehaviour
 
         while (true)
 		{
-            // Speed rises by 0.25 per second up to scrollSpeed. The offset is Time.time times
-            // speed, so a change in speed makes the texture jump rather than ease.
+            // Speed rises by 0.25 per second up to scrollSpeed. The offset moves by the speed of
+            // each frame, so the texture eases in.
             currentScrollSpeed += acceleration * Time.deltaTime;
             currentScrollSpeed = Mathf.Clamp(currentScrollSpeed, 0, scrollSpeed);
 
-            // Repeat keeps the x offset in [0, 1). For example, 3.4 seconds at 0.5 gives 0.7.
-            x = Mathf.Repeat(Time.time * currentScrollSpeed, 1);
+            // Repeat keeps the x offset in [0, 1). For example, 0.9 moved by 0.2 gives 0.1.
+            x = Mathf.Repeat(x + currentScrollSpeed * Time.deltaTime, 1);
             offset = new Vector2(x, savedOffset.y);
             currentRenderer.sharedMaterial.SetTextureOffset("_MainTex", offset);
 

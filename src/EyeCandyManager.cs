@@ -83,8 +83,7 @@ public class EyeCandyManager : MonoBehaviour {
             TextEffectScript txtEffect = txtPrefab.Spawn(pos);
             txtEffect.animate(txt, pColor);
 
-            // The text routine waits powDelay between spawns; txtDelay is not used.
-            yield return new WaitForSeconds(powDelay);
+            yield return new WaitForSeconds(txtDelay);
         }
     }
 

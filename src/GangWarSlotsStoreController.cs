@@ -98,6 +98,7 @@ public class GangWarSlotsStoreController : MonoBehaviour
 			case ServerConstants.ResponceStatusCodes.StoreNotEnoughGold :
                     GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "PurchaseFail");
 				GenericMenus.GM_UIRootController.ShowInAppScreen();
+				itemTypeChanged();
 				break;
 			default :
 				ServerCallHandler.PrintMessageInLog("Network error: " + responce);

@@ -180,9 +180,13 @@ public class GangWarSlotsStoreItemsController : MonoBehaviour {
 			typeSprites[i].SetSprite(typeSprites[i].GetComponent<tk2dButton>().buttonUpSprite);
 		}
 		storeHandler.itemTypeChanged();
+		GPC.ItemType type = currentSelectedType;
 		// The short wait lets the pressed sprite be set after the button's own state handling, so
-		// the selected tab stays shown as down.
+		// the selected tab stays shown as down; a tab pressed meanwhile wins.
 		yield return new WaitForSeconds(0.1f);
+		if(type != currentSelectedType){
+			yield break;
+		}
 		typeSprites[selected].SetSprite(typeSprites[selected].GetComponent<tk2dButton>().buttonDownSprite);
 	}
 }

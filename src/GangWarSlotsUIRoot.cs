@@ -161,6 +161,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 				default:
 					ServerCallHandler.PrintMessageInLog("Network error: " + message);
 			        GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "Fail");
+					GM_UILoadingScreenController.HideLoadingScreen();
 					GM_UIErrorScreenController.ShowErrorScreen(message, ()=>{
 						BringScreenInView(screen);	
 					});
@@ -325,8 +326,8 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 				ServerCallHandler.PrintMessageInLog("Leaderboard Success: " + message);
 				leaderboardStatus = 1;
 				LoadValuesFromLeaderboard(leaderBoard, news);
-				// If the user opened the leaderboard before the data arrived, the loading screen
-				// shown then is hidden here.
+				// If the user opened the leaderboard before the answer arrived, the loading screen
+				// shown then is hidden here, and on failure below.
 				if(isShowingConnectingForLeaderboard){
 					isShowingConnectingForLeaderboard = false;
 					GM_UILoadingScreenController.HideLoadingScreen();
@@ -335,6 +336,10 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 			default:
 				ServerCallHandler.PrintMessageInLog("Network error: " + message);
 				leaderboardStatus = -1;
+				if(isShowingConnectingForLeaderboard){
+					isShowingConnectingForLeaderboard = false;
+					GM_UILoadingScreenController.HideLoadingScreen();
+				}
 				break;
 			}
 		});

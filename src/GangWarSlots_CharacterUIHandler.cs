@@ -176,6 +176,7 @@ public class GangWarSlots_CharacterUIHandler : MonoBehaviour
 	private void setCharacterDetails()
 	{
 		health.text = GPC.getCharacterHealth(itemID).ToString();
+		punch.text = GPC.getPunchValue(itemID).ToString();
 		kick.text = GPC.getKickValue(itemID).ToString();
 	}
 }

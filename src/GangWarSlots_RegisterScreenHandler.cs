@@ -67,7 +67,8 @@ public class GangWarSlots_RegisterScreenHandler : GM_UIView
 		if(ServerConstants.ValidateGangName(textFieldGangName))
 		{
 			GenericMenus.GM_UILoadingScreenController.ShowLoadingScreen("Saving");
-			ServerCallHandler.ChangeNameForPVP(this, textFieldGangName, (code, message) =>
+			string gangName = textFieldGangName;
+			ServerCallHandler.ChangeNameForPVP(this, gangName, (code, message) =>
 			{
 				switch(code)
 				{
@@ -76,7 +77,7 @@ public class GangWarSlots_RegisterScreenHandler : GM_UIView
 					// The cached gang is updated only after the server accepts the name.
 					Constants.CachedServerData_GangBO.ispvpactive = 1;
 					Constants.CachedServerData_GangBO.ispvFBactive = 1;
-					Constants.CachedServerData_GangBO.name = textFieldGangName;
+					Constants.CachedServerData_GangBO.name = gangName;
 					// Hide comes before the callback, so the next screen opens after the keyboard
 					// has closed.
 					Hide();
@@ -93,7 +94,7 @@ public class GangWarSlots_RegisterScreenHandler : GM_UIView
 				default:
 					ServerCallHandler.PrintMessageInLog("Network error: " + message);
 					errorText.gameObject.SetActive(true);
-					errorText.text = GenericMenus.GM_UIConstants.ResolveTextSize("Username already exists. Please select a different one.", lineLenght);
+					errorText.text = GenericMenus.GM_UIConstants.ResolveTextSize(message, lineLenght);
                     break;
 				}
 				GenericMenus.GM_UILoadingScreenController.HideLoadingScreen();

@@ -92,7 +92,7 @@ public class HPBarScript : MonoBehaviour
 
         Debug.Log("Final attack value : " + pHp);
 
-        currentHp -= pHp;
+        currentHp = Mathf.Max(currentHp - pHp, 0);
         string hpSign = pHp > 0 ? "-" : string.Empty;
         EyeCandyManager.Instance.playTextAnimation(hpSign + pHp, 1, Color.red, parentSpinner);
 

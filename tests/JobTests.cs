@@ -72,6 +72,7 @@ public class JobTests : GameTest
 		Assert.Equal ("Unlocks at Level " + Scenes.CharacterUnlockLevels [2], Text (Cards + "Character_03/Lock/Text"));
 		Assert.False (Active (Cards + "Character_03/Buy"));
 		Assert.False (Active (Cards + "Character_02/Lock"));
+		Assert.Equal (GPC.getPunchValue ("Character_02").ToString (), Text (Cards + "Character_02/Punch"));
 
 		int coins = Constants.getPlayerCoins ();
 		Tap (Cards + "Character_02/Buy");
@@ -261,6 +262,15 @@ public class JobTests : GameTest
 		Tap ("UIRoot/RewardPopup/OK");
 		Host.Run (0.5f);
 		Assert.False (Active ("UIRoot/RewardPopup"));
+
+		// A failed leaderboard call closes the loading screen that it kept open.
+		Tap ("UIRoot/Back");
+		ServerConstants.SERVER_URL = "http://127.0.0.1:1/";
+		Application.LoadLevel (Scenes.MainMenu);
+		Host.Step ();
+		Assert.True (tk2dUIManager.Tap ("UIRoot/Main/Leaderboard"));
+		Assert.True (Active ("UIRoot/Loading/Panel"));
+		Until (() => !Active ("UIRoot/Loading/Panel"), 5f);
 	}
 
 	[Fact]
@@ -309,6 +319,8 @@ public class JobTests : GameTest
 	public void TheFight_SpinsAttacksAndAKillEndsItWithTheServerTold ()
 	{
 		string imei = EnterFight ();
+		// The road eases in: 0.2 s after it starts, its texture has moved by about 0.125 * 0.2 * 0.2.
+		Assert.InRange (Host.Find ("Gameplay/Environment/Streets").renderer.sharedMaterial.GetTextureOffset ("_MainTex").x, 0.001f, 0.01f);
 		// The opponent's reels give it no defense or energy, so the kick's damage reaches its HP.
 		Fight.opponentSpinner.setItems (new List<string> ());
 		Tap ("Gameplay/Spin");

@@ -263,6 +263,27 @@ public class RulesTests : GameTest
 		Assert.True (Active (car + "/Blast"));
 	}
 
+	// A thrown or hand item is hidden after its flash, though another animation starts during it.
+	[Fact]
+	public void Car_AnItemIsHiddenAfterItsFlashThoughAnotherAnimationStarts ()
+	{
+		EnterFight ();
+		CarScript car = Host.Find ("Gameplay/Player/Character").GetComponent<CarScript> ();
+		car.playAnimation (CarScript.CarState.Throw, string.Empty, string.Empty, "Stones", 0);
+		Assert.True (Active ("Gameplay/Player/Character/ThrowItem/Stones"));
+		Host.Run (0.6f);
+		car.playAnimation (CarScript.CarState.Wobble, string.Empty, string.Empty, string.Empty, 0);
+		Host.Run (1.5f);
+		Assert.False (Active ("Gameplay/Player/Character/ThrowItem/Stones"));
+
+		car.playAnimation (CarScript.CarState.ItemHit, string.Empty, "Stick", string.Empty, 0);
+		Host.Run (0.8f);
+		Assert.True (Active ("Gameplay/Player/Character/HitItem/Stick"));
+		car.playAnimation (CarScript.CarState.BulletHit, string.Empty, string.Empty, string.Empty, 0);
+		Host.Run (1.5f);
+		Assert.False (Active ("Gameplay/Player/Character/HitItem/Stick"));
+	}
+
 	[Fact]
 	public void EnergyBar_CapsAtThirtyAndEachAttackCostsItsEnergy ()
 	{
