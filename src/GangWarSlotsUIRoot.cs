@@ -326,21 +326,17 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 				ServerCallHandler.PrintMessageInLog("Leaderboard Success: " + message);
 				leaderboardStatus = 1;
 				LoadValuesFromLeaderboard(leaderBoard, news);
-				// If the user opened the leaderboard before the answer arrived, the loading screen
-				// shown then is hidden here, and on failure below.
-				if(isShowingConnectingForLeaderboard){
-					isShowingConnectingForLeaderboard = false;
-					GM_UILoadingScreenController.HideLoadingScreen();
-				}
 				break;
 			default:
 				ServerCallHandler.PrintMessageInLog("Network error: " + message);
 				leaderboardStatus = -1;
-				if(isShowingConnectingForLeaderboard){
-					isShowingConnectingForLeaderboard = false;
-					GM_UILoadingScreenController.HideLoadingScreen();
-				}
 				break;
+			}
+			// If the user opened the leaderboard before the answer arrived, the loading screen
+			// shown then is hidden here, whatever the answer.
+			if(isShowingConnectingForLeaderboard){
+				isShowingConnectingForLeaderboard = false;
+				GM_UILoadingScreenController.HideLoadingScreen();
 			}
 		});
 		// After a fight that began from the fighters list, the leaderboard opens first, and going

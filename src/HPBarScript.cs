@@ -108,7 +108,6 @@ public class HPBarScript : MonoBehaviour
         // the same final state.
         if (currentHp <= 0)
         {
-            currentHp = 0;
             updateUI();
             if (OnKilled != null)
                 OnKilled(parentSpinner.currentUser);
