@@ -27,7 +27,7 @@ public class EnergyBarHandler : MonoBehaviour {
     /// Relative weights for the bot's strategy pick, in order random, greedy, intelligent. With 5,
     /// 1, 3 the first pick is random 5/9 of the time, greedy 1/9 and intelligent 3/9.
     /// </summary>
-    private float[] botProb = new float[3] { 5.0f,1.0f,3.0f };
+    private float[] botProb = new float[3] { GPC.AI_SEED_RANDOM, GPC.AI_SEED_GREEDY, GPC.AI_SEED_INTELLIGENT };
     /// <summary>
     /// Running totals of botProb, rebuilt before every pick; the starting values are always
     /// overwritten first.
@@ -40,7 +40,7 @@ public class EnergyBarHandler : MonoBehaviour {
 		inventory = new AttackItemInventory();
 
 		// Every bar starts empty with a maximum of 30 energy.
-		energyBarUI.setEnergyBar (30);
+		energyBarUI.setEnergyBar (GPC.MAX_ENERGY);
 
         // The opponent's buttons take no taps, so only bot code can fire its attacks.
         if (GPC.isOpponent(spinner))
@@ -53,9 +53,9 @@ public class EnergyBarHandler : MonoBehaviour {
 
 	public void setDefaultAttackButtonValues()
 	{
-		btnPunch.defaultEnergyConsumption = 2f;
+		btnPunch.defaultEnergyConsumption = GPC.PunchEnergyConsuption;
 		Debug.Log ("Set Default Button Pos");
-		btnPunch.setPosition (2f);
+		btnPunch.setPosition (GPC.PunchEnergyConsuption);
 	}
 
 	public void disableAllButtons()
@@ -95,30 +95,30 @@ public class EnergyBarHandler : MonoBehaviour {
 
 	private void OnPunchPressed()
 	{
-        useAttack("punch", null);
+        useAttack(GPC.ID_PUNCH, null);
 	}
 
 	private void OnKickPressed()
 	{
-		useAttack("kick", null);
+		useAttack(GPC.ID_KICK, null);
 	}
 
 	private void OnAttackItemOne()
 	{
         Debug.Log(btnAttackItems[0].SlotItem.optionalName + " pressed");
-		useAttack("dynamic", btnAttackItems[0].SlotItem);
+		useAttack(GPC.ID_DYNAMIC, btnAttackItems[0].SlotItem);
 	}
 
 	private void OnAttackItemTwo()
 	{
         Debug.Log(btnAttackItems[1].SlotItem.optionalName + " pressed");
-		useAttack("dynamic", btnAttackItems[1].SlotItem);
+		useAttack(GPC.ID_DYNAMIC, btnAttackItems[1].SlotItem);
 	}
 
 	private void OnAttackItemThree()
 	{
         Debug.Log(btnAttackItems[2].SlotItem.optionalName + " pressed");
-		useAttack("dynamic", btnAttackItems[2].SlotItem);
+		useAttack(GPC.ID_DYNAMIC, btnAttackItems[2].SlotItem);
 	}
 
 	/// <summary>
@@ -160,7 +160,7 @@ public class EnergyBarHandler : MonoBehaviour {
 				btnPunch.setUseState (false);
 				// In step 2 punch unlocks at 2 energy; kick is only switched off when energy is
 				// short, otherwise it keeps its previous state.
-				if (energyBarUI.Energy >= 2f)
+				if (energyBarUI.Energy >= GPC.PunchEnergyConsuption)
 				{
 					btnPunch.setUseState(true);
 				}
@@ -172,7 +172,7 @@ public class EnergyBarHandler : MonoBehaviour {
 			else if(GPC.TUTORIAL_STEP_NUMBER == 1 && !GPC.isOpponent(spinner))
 			{
 				btnKick.setUseState (false);
-				if(energyBarUI.Energy >= 2f)
+				if(energyBarUI.Energy >= GPC.PunchEnergyConsuption)
 				{
 					btnPunch.setUseState(true);
 				}
@@ -183,7 +183,7 @@ public class EnergyBarHandler : MonoBehaviour {
 			}
 			else
 			{
-				if(energyBarUI.Energy >= 2f)
+				if(energyBarUI.Energy >= GPC.PunchEnergyConsuption)
 				{
 					btnPunch.setUseState (true);
 				}
@@ -191,7 +191,7 @@ public class EnergyBarHandler : MonoBehaviour {
 				{
 					btnPunch.setUseState (false);
 				}
-				if(energyBarUI.Energy >= 2f)
+				if(energyBarUI.Energy >= GPC.KickEnergyConsuption)
 				{
 					btnKick.setUseState (true);
 				}
@@ -203,7 +203,7 @@ public class EnergyBarHandler : MonoBehaviour {
 		}
 		else
 		{
-			if(energyBarUI.Energy >= 2f)
+			if(energyBarUI.Energy >= GPC.PunchEnergyConsuption)
 			{
 				Debug.Log("active punch");
 				btnPunch.setUseState (true);
@@ -212,7 +212,7 @@ public class EnergyBarHandler : MonoBehaviour {
 			{
 				btnPunch.setUseState (false);
 			}
-			if(energyBarUI.Energy >= 2f)
+			if(energyBarUI.Energy >= GPC.KickEnergyConsuption)
 			{
 				btnKick.setUseState (true);
 			}
@@ -326,24 +326,24 @@ public class EnergyBarHandler : MonoBehaviour {
 	{
 		switch (itemName)
 		{
-		case "punch":
+		case GPC.ID_PUNCH:
 
             spinner.character.playAnimation(GPC.CAnim.FrontHit, spinner.Character.PunchDamage);
 
 			// Punch and kick always cost 2, the same value the button checks use.
-			energyBarUI.deductEnergy(2);
+			energyBarUI.deductEnergy(GPC.PunchEnergyConsuption);
 
 			break;
 
-		case "kick":
+		case GPC.ID_KICK:
 
             spinner.character.playAnimation(GPC.CAnim.SideHit, spinner.Character.KickDamage);
 
-			energyBarUI.deductEnergy(2);
+			energyBarUI.deductEnergy(GPC.KickEnergyConsuption);
 
 			break;
 
-		case "dynamic":
+		case GPC.ID_DYNAMIC:
 			
 			// Energy is taken before the inventory lookup, so the cost is paid even if the use
 			// then fails.
@@ -430,8 +430,8 @@ public class EnergyBarHandler : MonoBehaviour {
 	{
 		float energy = energyBarUI.Energy;
 
-		bool att1 = energy >= 2;
-		bool att2 = energy >= 2;
+		bool att1 = energy >= GPC.PunchEnergyConsuption;
+		bool att2 = energy >= GPC.KickEnergyConsuption;
 		bool[] attItem = new bool[3];
         List<DoBotMove> lMoves = new List<DoBotMove>();
         float temp = 0.0f;
@@ -457,12 +457,12 @@ public class EnergyBarHandler : MonoBehaviour {
 
         if (att1)
         {
-            lMoves.Add(new DoBotMove(1));
+            lMoves.Add(new DoBotMove(DoBotMove.PUNCH));
         }
 
         if (att2)
         {
-            lMoves.Add(new DoBotMove(2));
+            lMoves.Add(new DoBotMove(DoBotMove.KICK));
         }
 
         for (i = 0; i < btnAttackItems.Length; i++)
@@ -472,7 +472,7 @@ public class EnergyBarHandler : MonoBehaviour {
                 attItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
                 if (attItem[i])
                 {
-                    lMoves.Add(new DoBotMove(3 + i));
+                    lMoves.Add(new DoBotMove(DoBotMove.DYNAMIC_START + i));
                 }
             }
         }
@@ -485,7 +485,7 @@ public class EnergyBarHandler : MonoBehaviour {
             j = UnityEngine.Random.Range(0, lMoves.Count-1);
         }
 
-        moveId = 0;
+        moveId = DoBotMove.NO_MOVE;
         if (lMoves.Count != 0)
         {
             for (int k = 0; k < lMoves.Count; ++k)
@@ -497,29 +497,29 @@ public class EnergyBarHandler : MonoBehaviour {
 		temp = OPPONENT_VISIBILITY_TIME;
         // With no move the turn is handed back after 0.25 s instead of 1.5 s, since there is no
         // attack to watch.
-        if (moveId == 0)
+        if (moveId == DoBotMove.NO_MOVE)
         {
             temp = 0.25f;
         }
         switch (moveId)
         {
-            case 1:
+            case DoBotMove.PUNCH:
                 this.OnPunchPressed();
                 Debug.Log("Bot Punch");
                 break;
-            case 2:
+            case DoBotMove.KICK:
                 Debug.Log("Bot Kick");
                 this.OnKickPressed();
                 break;
-            case 3:
+            case DoBotMove.D1:
                 this.OnAttackItemOne();
                 Debug.Log("D1");
                 break;
-            case 4:
+            case DoBotMove.D2:
                 this.OnAttackItemTwo();
                 Debug.Log("D2");
                 break;
-            case 5:
+            case DoBotMove.D3:
                 this.OnAttackItemThree();
                 Debug.Log("D3");
                 break;
@@ -538,8 +538,8 @@ public class EnergyBarHandler : MonoBehaviour {
     {
         float energy = energyBarUI.Energy;
 
-        bool att1 = energy >= 2;
-        bool att2 = energy >= 2;
+        bool att1 = energy >= GPC.PunchEnergyConsuption;
+        bool att2 = energy >= GPC.KickEnergyConsuption;
         bool[] attItem = new bool[3];
         List<DoBotMove> lMoves = new List<DoBotMove>();
         float temp = 0.0f;
@@ -564,12 +564,12 @@ public class EnergyBarHandler : MonoBehaviour {
 
         if (att1)
         {
-            lMoves.Add(new DoBotMove(1));
+            lMoves.Add(new DoBotMove(DoBotMove.PUNCH));
         }
 
         if (att2)
         {
-            lMoves.Add(new DoBotMove(2));
+            lMoves.Add(new DoBotMove(DoBotMove.KICK));
         }
 
         bool greedy = true;
@@ -580,7 +580,7 @@ public class EnergyBarHandler : MonoBehaviour {
                 attItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
                 if (attItem[i])
                 {
-                    lMoves.Add(new DoBotMove(3 + i));
+                    lMoves.Add(new DoBotMove(DoBotMove.DYNAMIC_START + i));
                 }
                 else
                 {
@@ -596,7 +596,7 @@ public class EnergyBarHandler : MonoBehaviour {
             j = UnityEngine.Random.Range(0, lMoves.Count - 1);
         }
 
-        moveId = 0;
+        moveId = DoBotMove.NO_MOVE;
         if (lMoves.Count != 0 && greedy)
         {
             for (int k=0; k < lMoves.Count; ++k)
@@ -606,25 +606,25 @@ public class EnergyBarHandler : MonoBehaviour {
             }
         }
         temp = OPPONENT_VISIBILITY_TIME;
-        if (moveId == 0)
+        if (moveId == DoBotMove.NO_MOVE)
         {
             temp = 0.25f;
         }
         switch (moveId)
         {
-            case 1:
+            case DoBotMove.PUNCH:
                 this.OnPunchPressed();
                 break;
-            case 2:
+            case DoBotMove.KICK:
                 this.OnKickPressed();
                 break;
-            case 3:
+            case DoBotMove.D1:
                 this.OnAttackItemOne();
                 break;
-            case 4:
+            case DoBotMove.D2:
                 this.OnAttackItemTwo();
                 break;
-            case 5:
+            case DoBotMove.D3:
                 this.OnAttackItemThree();
                 break;
             default:
@@ -641,8 +641,8 @@ public class EnergyBarHandler : MonoBehaviour {
     {
         float energy = energyBarUI.Energy;
 
-        bool att1 = energy >= 2;
-        bool att2 = energy >= 2;
+        bool att1 = energy >= GPC.PunchEnergyConsuption;
+        bool att2 = energy >= GPC.KickEnergyConsuption;
         bool[] attItem = new bool[3];
         List<DoBotMove> lMoves = new List<DoBotMove>();
         float temp = 0.0f;
@@ -667,17 +667,17 @@ public class EnergyBarHandler : MonoBehaviour {
         rand = UnityEngine.Random.Range(0, 100);
         if (rand < 75)
         {
-            lMoves.Add(new DoBotMove(0));
+            lMoves.Add(new DoBotMove(DoBotMove.NO_MOVE));
         }
 
         if (att1)
         {
-            lMoves.Add(new DoBotMove(1));
+            lMoves.Add(new DoBotMove(DoBotMove.PUNCH));
         }
 
         if (att2)
         {
-            lMoves.Add(new DoBotMove(2));
+            lMoves.Add(new DoBotMove(DoBotMove.KICK));
         }
 
         for (i = 0; i < btnAttackItems.Length; i++)
@@ -687,7 +687,7 @@ public class EnergyBarHandler : MonoBehaviour {
                 attItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
                 if (attItem[i])
                 {
-                    lMoves.Add(new DoBotMove(3 + i));
+                    lMoves.Add(new DoBotMove(DoBotMove.DYNAMIC_START + i));
                 }
             }
         }
@@ -699,7 +699,7 @@ public class EnergyBarHandler : MonoBehaviour {
             j = UnityEngine.Random.Range(0, lMoves.Count);
         }
 
-        moveId = 0;
+        moveId = DoBotMove.NO_MOVE;
         if (lMoves.Count == 0)
         {
 
@@ -709,29 +709,29 @@ public class EnergyBarHandler : MonoBehaviour {
             moveId = lMoves[j].id;
         }
         temp = OPPONENT_VISIBILITY_TIME;
-        if (moveId == 0)
+        if (moveId == DoBotMove.NO_MOVE)
         {
             temp = 0.25f;
         }
         switch (moveId)
         {
-            case 1:
+            case DoBotMove.PUNCH:
                 this.OnPunchPressed();
                 Debug.Log("Bot Punch");
                 break;
-            case 2:
+            case DoBotMove.KICK:
                 Debug.Log("Bot Kick");
                 this.OnKickPressed();
                 break;
-            case 3:
+            case DoBotMove.D1:
                 this.OnAttackItemOne();
                 Debug.Log("D1");
                 break;
-            case 4:
+            case DoBotMove.D2:
                 this.OnAttackItemTwo();
                 Debug.Log("D2");
                 break;
-            case 5:
+            case DoBotMove.D3:
                 this.OnAttackItemThree();
                 Debug.Log("D3");
                 break;
