@@ -349,10 +349,10 @@ public class EnergyBarHandler : MonoBehaviour {
 			// then fails.
 			energyBarUI.deductEnergy(pItem.energyConsumed);
 
-			InventoryItemDO merchantItem = inventory.useItem(this, pItem);
+			InventoryItemDO inventoryItem = inventory.useItem(this, pItem);
 
             GPC.CAnim anim = (GPC.CAnim) Enum.Parse(typeof(GPC.CAnim),pItem.optionalName,true);
-            spinner.character.playAnimation(anim, merchantItem.Damage);
+            spinner.character.playAnimation(anim, inventoryItem.Damage);
 
 			break;
 		}
@@ -430,37 +430,37 @@ public class EnergyBarHandler : MonoBehaviour {
 	{
 		float energy = energyBarUI.Energy;
 
-		bool att1 = energy >= GPC.PunchEnergyConsuption;
-		bool att2 = energy >= GPC.KickEnergyConsuption;
-		bool[] attItem = new bool[3];
+		bool canPunch = energy >= GPC.PunchEnergyConsuption;
+		bool canKick = energy >= GPC.KickEnergyConsuption;
+		bool[] canUseItem = new bool[3];
         List<DoBotMove> lMoves = new List<DoBotMove>();
-        float temp = 0.0f;
+        float turnDelay = 0.0f;
 		int rand, moveId, i, j;
 
         // In the tutorial the bot only punches, and only at step 2, then hands the turn back.
         if (!PreferenceManager.getGameTutorialShowin())
         {
 
-            temp = 0.25f;
+            turnDelay = 0.25f;
             if (GPC.TUTORIAL_STEP_NUMBER == 2)
             {
                 this.OnPunchPressed();
-                temp = OPPONENT_VISIBILITY_TIME;
+                turnDelay = OPPONENT_VISIBILITY_TIME;
             }
 
-            Invoke("setOpponentButtonVisibility", temp);
+            Invoke("setOpponentButtonVisibility", turnDelay);
             return;
 
         }
 
         rand = UnityEngine.Random.Range(0, 100);
 
-        if (att1)
+        if (canPunch)
         {
             lMoves.Add(new DoBotMove(DoBotMove.PUNCH));
         }
 
-        if (att2)
+        if (canKick)
         {
             lMoves.Add(new DoBotMove(DoBotMove.KICK));
         }
@@ -469,8 +469,8 @@ public class EnergyBarHandler : MonoBehaviour {
         {
             if (btnAttackItems[i].gameObject.activeSelf)
             {
-                attItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
-                if (attItem[i])
+                canUseItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
+                if (canUseItem[i])
                 {
                     lMoves.Add(new DoBotMove(DoBotMove.DYNAMIC_START + i));
                 }
@@ -494,12 +494,12 @@ public class EnergyBarHandler : MonoBehaviour {
                     moveId = lMoves[k].id;
             }
         }
-		temp = OPPONENT_VISIBILITY_TIME;
+		turnDelay = OPPONENT_VISIBILITY_TIME;
         // With no move the turn is handed back after 0.25 s instead of 1.5 s, since there is no
         // attack to watch.
         if (moveId == DoBotMove.NO_MOVE)
         {
-            temp = 0.25f;
+            turnDelay = 0.25f;
         }
         switch (moveId)
         {
@@ -527,7 +527,7 @@ public class EnergyBarHandler : MonoBehaviour {
                 Debug.Log("Bot No Move");
                 break;
         }
-        Invoke("setOpponentButtonVisibility", temp);
+        Invoke("setOpponentButtonVisibility", turnDelay);
     }
 
     /// <summary>
@@ -538,36 +538,36 @@ public class EnergyBarHandler : MonoBehaviour {
     {
         float energy = energyBarUI.Energy;
 
-        bool att1 = energy >= GPC.PunchEnergyConsuption;
-        bool att2 = energy >= GPC.KickEnergyConsuption;
-        bool[] attItem = new bool[3];
+        bool canPunch = energy >= GPC.PunchEnergyConsuption;
+        bool canKick = energy >= GPC.KickEnergyConsuption;
+        bool[] canUseItem = new bool[3];
         List<DoBotMove> lMoves = new List<DoBotMove>();
-        float temp = 0.0f;
+        float turnDelay = 0.0f;
         int rand, moveId, i, j;
 
         if (!PreferenceManager.getGameTutorialShowin())
         {
 
-            temp = 0.25f;
+            turnDelay = 0.25f;
             if (GPC.TUTORIAL_STEP_NUMBER == 2)
             {
                 this.OnPunchPressed();
-                temp = OPPONENT_VISIBILITY_TIME;
+                turnDelay = OPPONENT_VISIBILITY_TIME;
             }
 
-            Invoke("setOpponentButtonVisibility", temp);
+            Invoke("setOpponentButtonVisibility", turnDelay);
             return;
 
         }
 
         rand = UnityEngine.Random.Range(0, 100);
 
-        if (att1)
+        if (canPunch)
         {
             lMoves.Add(new DoBotMove(DoBotMove.PUNCH));
         }
 
-        if (att2)
+        if (canKick)
         {
             lMoves.Add(new DoBotMove(DoBotMove.KICK));
         }
@@ -577,8 +577,8 @@ public class EnergyBarHandler : MonoBehaviour {
         {
             if (btnAttackItems[i].gameObject.activeSelf)
             {
-                attItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
-                if (attItem[i])
+                canUseItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
+                if (canUseItem[i])
                 {
                     lMoves.Add(new DoBotMove(DoBotMove.DYNAMIC_START + i));
                 }
@@ -605,10 +605,10 @@ public class EnergyBarHandler : MonoBehaviour {
                     moveId = lMoves[k].id;
             }
         }
-        temp = OPPONENT_VISIBILITY_TIME;
+        turnDelay = OPPONENT_VISIBILITY_TIME;
         if (moveId == DoBotMove.NO_MOVE)
         {
-            temp = 0.25f;
+            turnDelay = 0.25f;
         }
         switch (moveId)
         {
@@ -630,7 +630,7 @@ public class EnergyBarHandler : MonoBehaviour {
             default:
                 break;
         }
-        Invoke("setOpponentButtonVisibility", temp);
+        Invoke("setOpponentButtonVisibility", turnDelay);
     }
 
     /// <summary>
@@ -641,25 +641,25 @@ public class EnergyBarHandler : MonoBehaviour {
     {
         float energy = energyBarUI.Energy;
 
-        bool att1 = energy >= GPC.PunchEnergyConsuption;
-        bool att2 = energy >= GPC.KickEnergyConsuption;
-        bool[] attItem = new bool[3];
+        bool canPunch = energy >= GPC.PunchEnergyConsuption;
+        bool canKick = energy >= GPC.KickEnergyConsuption;
+        bool[] canUseItem = new bool[3];
         List<DoBotMove> lMoves = new List<DoBotMove>();
-        float temp = 0.0f;
+        float turnDelay = 0.0f;
         int rand, moveId, i, j;
 
         if (!PreferenceManager.getGameTutorialShowin())
         {
 
-            temp = 0.25f;
+            turnDelay = 0.25f;
             if (GPC.TUTORIAL_STEP_NUMBER == 2)
             {
                 GAEventLogger.AppendAndLogEvent(ref  GAEventLogger.GameplayTutorialFlow, "EnemyAttack");
                 this.OnPunchPressed();
-                temp = OPPONENT_VISIBILITY_TIME;
+                turnDelay = OPPONENT_VISIBILITY_TIME;
             }
 
-            Invoke("setOpponentButtonVisibility", temp);
+            Invoke("setOpponentButtonVisibility", turnDelay);
             return;
 
         }
@@ -670,12 +670,12 @@ public class EnergyBarHandler : MonoBehaviour {
             lMoves.Add(new DoBotMove(DoBotMove.NO_MOVE));
         }
 
-        if (att1)
+        if (canPunch)
         {
             lMoves.Add(new DoBotMove(DoBotMove.PUNCH));
         }
 
-        if (att2)
+        if (canKick)
         {
             lMoves.Add(new DoBotMove(DoBotMove.KICK));
         }
@@ -684,8 +684,8 @@ public class EnergyBarHandler : MonoBehaviour {
         {
             if (btnAttackItems[i].gameObject.activeSelf)
             {
-                attItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
-                if (attItem[i])
+                canUseItem[i] = energy >= btnAttackItems[i].SlotItem.energyConsumed;
+                if (canUseItem[i])
                 {
                     lMoves.Add(new DoBotMove(DoBotMove.DYNAMIC_START + i));
                 }
@@ -708,10 +708,10 @@ public class EnergyBarHandler : MonoBehaviour {
         {
             moveId = lMoves[j].id;
         }
-        temp = OPPONENT_VISIBILITY_TIME;
+        turnDelay = OPPONENT_VISIBILITY_TIME;
         if (moveId == DoBotMove.NO_MOVE)
         {
-            temp = 0.25f;
+            turnDelay = 0.25f;
         }
         switch (moveId)
         {
@@ -739,7 +739,7 @@ public class EnergyBarHandler : MonoBehaviour {
                 Debug.Log("Bot No Move");
                 break;
         }
-        Invoke("setOpponentButtonVisibility", temp);
+        Invoke("setOpponentButtonVisibility", turnDelay);
     }
 
 	// function added to batch bot visibilty 
