@@ -73,7 +73,7 @@ public class GPC
 
     public static bool isOpponent(SpinnerScript spinner)
     {
-        return spinner.currentUser == GPC.User.Opponent ? true : false;
+        return spinner.currentUser == GPC.User.Opponent;
     }
 
     /// <summary>

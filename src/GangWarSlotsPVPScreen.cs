@@ -22,7 +22,7 @@ public class GangWarSlotsPVPScreen : GenericMenus.GM_UIView
     {
         int numToAdd = fighters.Count;
         // The prefab itself becomes the first row, so an empty fighters list throws here.
-        prefabForParticipant.Setup(Constants.getNameFromItemID(fighters[0].selectedchracterId), fighters[0].name, fighters[0].Level, (int)fighters[0].GangId, string.Empty, string.Empty, true);
+        prefabForParticipant.Setup(Constants.getNameFromItemID(fighters[0].selectedchracterId), fighters[0].name, fighters[0].Level, fighters[0].GangId, string.Empty, string.Empty, true);
         for (int i = 1; i < numToAdd;i++ )
         {
             // Later rows are clones of the already set-up prefab, appended at the end of the
@@ -34,7 +34,7 @@ public class GangWarSlotsPVPScreen : GenericMenus.GM_UIView
             layout.transform.localPosition = new Vector3(0f, layout.transform.localPosition.y, -0.01f);
             // Alternates a flag per row: even indices pass true, odd false, and the first row
             // always true.
-            layout.GetComponent<GangWarSlots_ParticipantUI>().Setup(Constants.getNameFromItemID(fighters[i].selectedchracterId), fighters[i].name, fighters[i].Level, (int)fighters[i].GangId, string.Empty, string.Empty, i % 2 == 0 ? true : false);
+            layout.GetComponent<GangWarSlots_ParticipantUI>().Setup(Constants.getNameFromItemID(fighters[i].selectedchracterId), fighters[i].name, fighters[i].Level, fighters[i].GangId, string.Empty, string.Empty, i % 2 == 0);
             
             // The short pause makes the rows appear one after another.
             yield return new WaitForSeconds(0.2f);

@@ -350,7 +350,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 	}
 	
 	public void LoadValuesFromLeaderboard(LeaderBoard board, List<LeaderBoardNewsBo> news){
-		leaderboard.GetComponent<LeaderboardViewHandler>().SetupLeaderboard(board, board.MonthlyRemainingSeconds, board.MonthlyRewardLeaderBoard, 
+		leaderboard.SetupLeaderboard(board, board.MonthlyRemainingSeconds, board.MonthlyRewardLeaderBoard, 
 			3, news);
 	}
 	
@@ -372,7 +372,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 			GM_UILoadingScreenController.ShowLoadingScreen("Loading");
 			isShowingConnectingForLeaderboard = true;
 		}else if(leaderboardStatus < 0){
-			leaderboard.GetComponent<LeaderboardViewHandler>().OnMonthlyPressed();
+			leaderboard.OnMonthlyPressed();
 		}
 		AdManager.ShowPHContent("gangwars_leaderboard_promo");
 	}

@@ -84,7 +84,7 @@ public class GangWarSlots_CharacterUIHandler : MonoBehaviour
 		{
 			GAEventLogger.AppendAndLogEvent(ref GAEventLogger.EquipCharacterFlow, "Select" + itemID);
 			GenericMenus.GM_UILoadingScreenController.ShowLoadingScreen("Saving");
-			ServerCallHandler.UpdateEquippedCharacter(this, (int)infoCache.id, (code, message) =>
+			ServerCallHandler.UpdateEquippedCharacter(this, infoCache.id, (code, message) =>
 			{
 				switch(code)
 				{
@@ -93,7 +93,7 @@ public class GangWarSlots_CharacterUIHandler : MonoBehaviour
 					{
 						// The local cache is changed only after the server confirms, so a failed
 						// call leaves the old selection in place.
-						Constants.CachedServerData_GangBO.selectedchracterId = (int)infoCache.id;
+						Constants.CachedServerData_GangBO.selectedchracterId = infoCache.id;
 						Constants.SelectedCharacter = itemID;
 						// Redraws every sibling card so the previous "Selected" label turns back
 						// into "Purchased".

@@ -28,16 +28,16 @@ public class GangWarSlots_NewsUI : MonoBehaviour
 		GenericMenus.GM_UIRootController.OnBackPressed();
 		// Sets the revenge target before opening the store screen, which reads these values.
 		Constants.NEWS_ID = cachedNews.NewsId;
-		Constants.Opponent_Gang_ID = (int)cachedNews.InitiatorId;
+		Constants.Opponent_Gang_ID = cachedNews.InitiatorId;
 		Constants.Opponent_Selected_Character = Constants.getNameFromItemID(cachedNews.initiatorcharacterId);
-		(root as GangWarSlotsUIRoot).BringScreenInView(GM_UIConstants.UI_Screens.STORE);
+		root.BringScreenInView(GM_UIConstants.UI_Screens.STORE);
 		GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "SlotScreen");
 		// Back from the store goes to the main screen and reopens the news list, not to the screen
 		// shown before.
 		GenericMenus.GM_UIRootController.ReplaceBackButtonEventForScreen(() =>
 		{
-			(root as GangWarSlotsUIRoot).BringScreenInView(GM_UIConstants.UI_Screens.MAIN);
-			(root as GangWarSlotsUIRoot).OnNewsPressed();
+			root.BringScreenInView(GM_UIConstants.UI_Screens.MAIN);
+			root.OnNewsPressed();
 		});
 	}
 }
