@@ -67,7 +67,7 @@ public class CarScript : MonoBehaviour
     /// Number suffix of the next hit clip. It cycles 1..TOTAL_HIT_ANIMATIONS, so four hits in a row
     /// play clips 1, 2, 3, 4 and then start again at 1.
     /// </summary>
-    int HIT_ANIMATION_NO = 1;
+    int hitAnimationNo = 1;
 
     public ParticleSystem smokeParticle;
 
@@ -189,16 +189,16 @@ public class CarScript : MonoBehaviour
             case CarState.Hit:
                 // The current number is used in the name before it is advanced, so the first Hit
                 // plays clip 1.
-                animState = tag.ToString() + CarState.Hit.ToString() + HIT_ANIMATION_NO;
+                animState = tag.ToString() + CarState.Hit.ToString() + hitAnimationNo;
                 currentState = CarState.Hit;
 
-                if (HIT_ANIMATION_NO < TOTAL_HIT_ANIMATIONS)
+                if (hitAnimationNo < TOTAL_HIT_ANIMATIONS)
                 {
-                    HIT_ANIMATION_NO++;
+                    hitAnimationNo++;
                 }
                 else
                 {
-                    HIT_ANIMATION_NO = 1;
+                    hitAnimationNo = 1;
                 }
                 break;
 

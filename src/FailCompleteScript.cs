@@ -69,7 +69,7 @@ public class FailCompleteScript : MonoBehaviour {
 	{
         tweenComplete = true;
 
-        GenericMenus.GM_UIConstants.UserLevelInfo pInfo = GenericMenus.GM_UIConstants.getUserLevelInfo();
+        GenericMenus.GM_UIConstants.UserLevelInfo levelInfo = GenericMenus.GM_UIConstants.getUserLevelInfo();
         bool bought = false;
         if (Constants.discountedWeaponInfo != null)
         {
@@ -99,10 +99,10 @@ public class FailCompleteScript : MonoBehaviour {
         else if (Constants.ShouldShowLevelUp)
         {
             Constants.ShouldShowLevelUp = false;
-            levelUpScreen.Show(pInfo.USER_LEVEL, 2);
+            levelUpScreen.Show(levelInfo.USER_LEVEL, 2);
 
-            GAEventLogger.AppendAndLogEvent(ref GAEventLogger.EquipWeaponTutorialFlow, "level" + pInfo.USER_LEVEL + "Success", "EquipWeaponsDialogue");
-            GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "level" + pInfo.USER_LEVEL + "Success");
+            GAEventLogger.AppendAndLogEvent(ref GAEventLogger.EquipWeaponTutorialFlow, "level" + levelInfo.USER_LEVEL + "Success", "EquipWeaponsDialogue");
+            GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "level" + levelInfo.USER_LEVEL + "Success");
         }
 		
 		// The first match ever closes the tutorial, so later matches skip the tutorial paths in
@@ -119,7 +119,7 @@ public class FailCompleteScript : MonoBehaviour {
 
         // Progress within the level, from 0 to 1. For example, min 100, max 200 and current 150
         // give 0.5. Min and max must not be equal.
-        topBar.UpdateLevelUI(pInfo.USER_LEVEL, (float)(pInfo.USER_LEVEL_CURRENT_XP - pInfo.USER_LEVEL_MIN_XP)/(pInfo.USER_LEVEL_MAX_XP - pInfo.USER_LEVEL_MIN_XP));
+        topBar.UpdateLevelUI(levelInfo.USER_LEVEL, (float)(levelInfo.USER_LEVEL_CURRENT_XP - levelInfo.USER_LEVEL_MIN_XP)/(levelInfo.USER_LEVEL_MAX_XP - levelInfo.USER_LEVEL_MIN_XP));
 
         AdManager.ShowPHContent("level_complete");
 

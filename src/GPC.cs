@@ -133,24 +133,24 @@ public class GPC
     /// </summary>
     public static float getKickValue(string charId)
     {
-        float punchVal = 0;
+        float kickVal = 0;
         
         switch(charId)
         {
             case "Character_01":
-                punchVal = 3f;
+                kickVal = 3f;
                 break;            
             case "Character_02":
-                punchVal = 5f;
+                kickVal = 5f;
                 break;            
             case "Character_03":
-                punchVal = 6f;
+                kickVal = 6f;
                 break;            
             case "Character_04":
-                punchVal = 6f;
+                kickVal = 6f;
                 break;
         }
-        return punchVal;
+        return kickVal;
     }
 
 	public static string K_PlayCount = "PlayCount";

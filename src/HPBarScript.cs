@@ -141,9 +141,9 @@ public class HPBarScript : MonoBehaviour
         float hpSegment = maxHp / 6;
 
         GameObject Character = parentSpinner.transform.Find("Character").gameObject;
-        GameObject Character_01 = Character.transform.Find(parentSpinner.Character.CharacterId).gameObject;
-        GameObject EngineSmoke = Character_01.transform.Find("EngineSmoke").gameObject;
-        tk2dSprite sprite = Character_01.GetComponent<tk2dSprite>();
+        GameObject currentCharacter = Character.transform.Find(parentSpinner.Character.CharacterId).gameObject;
+        GameObject EngineSmoke = currentCharacter.transform.Find("EngineSmoke").gameObject;
+        tk2dSprite sprite = currentCharacter.GetComponent<tk2dSprite>();
         if (currentHp == maxHp)
         {
             EngineSmoke.SetActive(false);
@@ -171,7 +171,7 @@ public class HPBarScript : MonoBehaviour
         }
         else if (currentHp == 0)
         {
-            GameObject BlastObj = Character_01.transform.Find("Blast").gameObject;
+            GameObject BlastObj = currentCharacter.transform.Find("Blast").gameObject;
             BlastObj.SetActive(true);
             tk2dSpriteAnimator Blast = BlastObj.GetComponent<tk2dSpriteAnimator>();
             Blast.Play();

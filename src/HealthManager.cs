@@ -98,13 +98,13 @@ public class HealthManager : MonoBehaviour
         healthValue = secondsPlayed / maxSecToRefillHealth;
     }
 
-    void SetHealthLocal(float curE, float maxE, float timeToFillOne)
+    void SetHealthLocal(float curH, float maxH, float timeToFillOne)
     {
         // timeToFillOne is seconds per health point. Example: cur 40, max 100, 60 s gives 2400 of
         // 6000 s, so 0.4.
-        secondsPlayed = curE * timeToFillOne;
-        maxHealth = maxE;
-        maxSecToRefillHealth = maxE * timeToFillOne;
+        secondsPlayed = curH * timeToFillOne;
+        maxHealth = maxH;
+        maxSecToRefillHealth = maxH * timeToFillOne;
 
         healthValue = secondsPlayed / maxSecToRefillHealth;
         isReady = true;
@@ -116,9 +116,9 @@ public class HealthManager : MonoBehaviour
         }
     }
 
-    void SetHealthLocal(float curE)
+    void SetHealthLocal(float curH)
     {
-        secondsPlayed = curE * (maxSecToRefillHealth/maxHealth);
+        secondsPlayed = curH * (maxSecToRefillHealth/maxHealth);
 
         healthValue = secondsPlayed / maxSecToRefillHealth;
         isReady = true;
