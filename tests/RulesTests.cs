@@ -1,4 +1,4 @@
-// The rules, branches and error paths the jobs rest on.
+// The rules, branches and error paths the features rest on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// One test a job of the plan, through the scenes as the example builds them, with the server stand-in answering.
+// One test per feature of the game, through the scenes as the example builds them, with the server stand-in answering.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-public class JobTests : GameTest
+public class FeatureTests : GameTest
 {
 	const string Cards = "UIRoot/Main/CharacterScreen/Cards/";
 
