@@ -40,9 +40,9 @@ public class GangWarSlotsPVPScreen : GenericMenus.GM_UIView
             yield return new WaitForSeconds(0.2f);
         }
     }
-    public void Show( List<fightersBo> fighters, int t_Users)
+    public void Show( List<fightersBo> fighters, int totalUsers)
     {
-        participants.text = t_Users.ToString() + " PARTICIPANTS";
+        participants.text = totalUsers.ToString() + " PARTICIPANTS";
         StartCoroutine(AddSomeItemsAuto(fighters));
         base.Show();
     }

@@ -10,10 +10,10 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 	
 	public static bool IsUsingFightersList = false;
 	
-	bool hasShowCharacterScreen;
+	bool hasShownCharacterScreen;
 	public bool HasShownCharacterScreen{
 		get{
-			return hasShowCharacterScreen;
+			return hasShownCharacterScreen;
 		}
 	}
 	
@@ -121,9 +121,9 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 	
 	public void ShowCharacterScreen(){
 		// Guards against the delayed Invoke and button presses showing the screen more than once.
-		if(hasShowCharacterScreen)
+		if(hasShownCharacterScreen)
 			return;
-		hasShowCharacterScreen = true;
+		hasShownCharacterScreen = true;
 		characterScreen.gameObject.SetActive(true);
 		characterScreen.MoveToPostion(0);
 		logo.MoveToPostion(0, true, 0f);
@@ -140,7 +140,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 				GAEventLogger.AppendAndLogEvent(ref GAEventLogger.RegistrationFlow, "PlayButton", "SplashScreen");
 				CheckAndLoadGameplay();
 			}else{
-				if(hasShowCharacterScreen){
+				if(hasShownCharacterScreen){
 					AdManager.ShowPHContent("store_open");
 					base.BringScreenInView(screen);
 				}else{
@@ -282,13 +282,13 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 				});
 			}else{
 				GM_UILoadingScreenController.ShowLoadingScreen();
-				ServerCallHandler.GetFightersList(this, (code, message, list, t_Users)=>{
+				ServerCallHandler.GetFightersList(this, (code, message, list, totalUsers)=>{
 					switch (code) {
 					case ServerConstants.ResponceStatusCodes.Success:
 						ServerCallHandler.PrintMessageInLog("Fighters list Success: " + message);
 						pvpScreen.gameObject.SetActive(true);
 						GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "FightOnlineScreen");
-						pvpScreen.Show(list, t_Users);
+						pvpScreen.Show(list, totalUsers);
 						GM_UIRootController.PushBackButtonEventForScreen(()=>{
 							pvpScreen.Hide();
 							IsUsingFightersList = false;
@@ -406,18 +406,18 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 	}
 	private void LoadAndShowNewsList(List<NewsBO> list){
 		// Tracks the highest news id received; that id goes to DeleteNews after the list is shown.
-		int oldLastWarId = -1;
+		int lastNewsId = -1;
 
 		if(list.Count > 0){
-			oldLastWarId = list[0].NewsId;
+			lastNewsId = list[0].NewsId;
 			for(int i = 0; i < list.Count; i ++){
-				if(list[i].NewsId > oldLastWarId){
-					oldLastWarId = list[i].NewsId;
+				if(list[i].NewsId > lastNewsId){
+					lastNewsId = list[i].NewsId;
 				}
-				TimeSpan dT = TimeSpan.FromMinutes(list[i].EventBeforeMinutes);
+				TimeSpan age = TimeSpan.FromMinutes(list[i].EventBeforeMinutes);
 				// The server gives relative age in minutes; storing an absolute date lets the
 				// cached copy work out its age later.
-				list[i].EventDate = DateTime.Now.Subtract(dT);
+				list[i].EventDate = DateTime.Now.Subtract(age);
 			}
 		}
 		
@@ -434,19 +434,19 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 					}
 				}
 				if(!isRepeat){
-					TimeSpan tI = DateTime.Now - existingList[x].EventDate;
-					if(tI.Days > 0){
+					TimeSpan age = DateTime.Now - existingList[x].EventDate;
+					if(age.Days > 0){
 						// For example 2 days 3 hours gives "2D 3h ago", but exactly 2 days gives
 						// "2D" with no "ago".
-						existingList[x].EventBefore = tI.Days + "D";
-						if(tI.Hours > 0)
-							existingList[x].EventBefore += " " + tI.Hours + "h ago";
-					}else if(tI.Hours > 0){
-						existingList[x].EventBefore = tI.Hours + "h";
-						if(tI.Minutes > 0)
-							existingList[x].EventBefore += " " + tI.Minutes + "m ago";
-					}else if(tI.Minutes > 0){
-						existingList[x].EventBefore = tI.Minutes + "m ago";
+						existingList[x].EventBefore = age.Days + "D";
+						if(age.Hours > 0)
+							existingList[x].EventBefore += " " + age.Hours + "h ago";
+					}else if(age.Hours > 0){
+						existingList[x].EventBefore = age.Hours + "h";
+						if(age.Minutes > 0)
+							existingList[x].EventBefore += " " + age.Minutes + "m ago";
+					}else if(age.Minutes > 0){
+						existingList[x].EventBefore = age.Minutes + "m ago";
 					}else{
 						existingList[x].EventBefore = "just now";
 					}
@@ -464,9 +464,9 @@ public class GangWarSlotsUIRoot : GM_UIRootController {
 		GM_UIRootController.PushBackButtonEventForScreen(()=>{
 			newsScreen.Hide();
 		});
-		// Skipped when the response was empty, because oldLastWarId stays -1.
-		if(oldLastWarId > 0)
-		    ServerCallHandler.DeleteNews(this, oldLastWarId);
+		// Skipped when the response was empty, because lastNewsId stays -1.
+		if(lastNewsId > 0)
+		    ServerCallHandler.DeleteNews(this, lastNewsId);
 	}
 	
 }
